@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no fields or methods.
+/// </summary>
+public class DealsManager : MonoBehaviour
+{
+
+
+
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class ToHideForScreenshot : MonoBehaviour {
+
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+    }
+}
