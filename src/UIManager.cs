@@ -686,7 +686,7 @@ public class UIManager : MonoBehaviour
 
         if (GameManager.instance.currentSelectedObject.dependentObject != null)
         {
-            GameManager.instance.currentSelectedObject.UpdatePosByDependency();
+            GameManager.instance.currentSelectedObject.dependentObject.GetComponent<SceneObject>().UpdatePosByDependency();
         }
     }
 

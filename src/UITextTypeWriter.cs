@@ -136,7 +136,7 @@ public class UITextTypeWriter : MonoBehaviour
     public void ForceSkip()
     {
         txt = this.GetComponent<Text>();
-        txt.text = storyInitial;
+        txt.text = story;
         finishedTyping = true;
     }
 }
