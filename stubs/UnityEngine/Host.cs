@@ -62,7 +62,7 @@ namespace UnityEngine
             MethodInfo[] ms = target.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
                 .Where(m => m.Name == method && m.GetParameters().Length == argc).ToArray();
             if (ms.Length == 0) throw new MissingMethodException(target.GetType().Name, method);
-            MethodInfo mi = ms.FirstOrDefault(m => m.GetParameters()[0].ParameterType.IsInstanceOfType(arg)) ?? ms[0];
+            MethodInfo mi = argc == 0 ? ms[0] : ms.FirstOrDefault(m => m.GetParameters()[0].ParameterType.IsInstanceOfType(arg)) ?? ms[0];
             object[] args = argc == 0 ? null : new[] { Convert(arg, mi.GetParameters()[0].ParameterType) };
             Engine.Call(target, mi, args, true);
         }
