@@ -41,6 +41,11 @@ public class EventsManager : MonoBehaviour
         GameConstants.CurrentChristmasLevel = level;
         GameConstants.isPlayingEventLevel = 1;
         GameConstants.playingEvent = true;
+        // The picture behind the match-three board, as a room takes it.
+        if (ScreenshotNow.inst != null)
+        {
+            ScreenshotNow.inst.CallTakeScreenShot_func();
+        }
         StartCoroutine(LoadScene());
     }
 
