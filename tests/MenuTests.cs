@@ -1,4 +1,8 @@
+using System.IO;
+using I2.Loc;
+using Prime31;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>Jobs 1, 12, 13, 16: the main menu, settings, languages and navigation.</summary>
@@ -16,5 +20,58 @@ public class MenuTests : GameTest
         Assert.NotNull(DontDestroy.instance);
         Assert.NotNull(AudioManager.instance);
         Assert.NotNull(SpecialDeals.instance);
+    }
+
+    [Fact]
+    public void SettingsToggleSoundsSignInShowTheLeaderboardShareAndClose()
+    {
+        PlayGameServices.signOut();
+        Load("Story2");
+        Press<UIManager>("UI", "OpenSettings");
+        Assert.Equal("Disconnected", Get<Text>("signInStatus").text);
+
+        Press<Settings>("Settings", "ToggleSFX");
+        Press<Settings>("Settings", "ToggleMusic");
+        Assert.Equal(0, PlayerPrefs.GetFloat("SFX Volume"));
+        Assert.Equal(0, PlayerPrefs.GetFloat("Music Volume"));
+        Assert.True(Active("sfxOffButton") && !Active("sfxOnButton") && Active("musicOffButton") && !Active("musicOnButton"));
+        Press<Settings>("Settings", "ToggleSFX");
+        Assert.Equal(1, PlayerPrefs.GetFloat("SFX Volume"));
+        Assert.True(Active("sfxOnButton") && !Active("sfxOffButton"));
+
+        Press<Settings>("Settings", "SignInOut");
+        Assert.Equal("Connected", Get<Text>("signInStatus").text);
+        int shown = PlayGameServices.shownLeaderboards.Count;
+        Press<Settings>("Settings", "ShowLeaderboard");
+        Assert.Equal(shown + 1, PlayGameServices.shownLeaderboards.Count);
+
+        Press<Settings>("Settings", "OpenShare");
+        Assert.True(Active("sharePanel"));
+        Press<Settings>("Settings", "Share");
+        Assert.Equal(Path.Combine(data, "MyImage.png"), EtceteraAndroid.lastShare[3]);
+        Assert.True(File.Exists(EtceteraAndroid.lastShare[3]));
+
+        Press<Settings>("Settings", "ExitSettings");
+        Assert.False(Get<Canvas>("Settings").enabled);
+    }
+
+    [Fact]
+    public void ChoosingFrenchSavesItSwitchesTheShownTextsAndDisablesItsButton()
+    {
+        Load("Story2");
+        Press<UIManager>("UI", "OpenSettings");
+        Press<Settings>("Settings", "SelectLanguage");
+        Assert.False(Get<Button>("Language/English").interactable);
+
+        Press<SelectLanguage>("Language", "SelectFrench");
+        Assert.Equal("French", PlayerPrefs.GetString("Language"));
+        Assert.Equal("French", LocalizationManager.CurrentLanguage);
+        Assert.False(Get<Button>("Language/French").interactable);
+        Assert.True(Get<Button>("Language/English").interactable);
+        Assert.Equal("Déconnecté", Get<Text>("signInStatus").text);
+
+        Press<SelectLanguage>("Language", "Exit");
+        Host.Frame();
+        Assert.DoesNotContain("Language", LoadedScenes());
     }
 }
