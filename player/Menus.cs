@@ -43,9 +43,9 @@ public static class Menus
         return go;
     }
 
-    static GameObject Prefab(string name)
+    static GameObject Prefab(string name, params Type[] components)
     {
-        return Host.AsPrefab(new GameObject(name));
+        return Host.AsPrefab(Obj(name, null, true, components));
     }
 
     // build index 0: the main menu, and on first load the persistent boot objects
@@ -68,8 +68,10 @@ public static class Menus
     static void Boot()
     {
         DontDestroy dd = Add<DontDestroy>("DontDestroy");
-        dd.particle1 = Prefab("particle1");
-        dd.beforeAfterParticles = Prefab("beforeAfterParticles");
+        // the particle effects carry the effect scripts of their package
+        dd.particle1 = Prefab("particle1", typeof(Light), typeof(EpicToonFX.ETFXLightFade), typeof(EpicToonFX.ETFXRotation), typeof(AudioSource), typeof(EpicToonFX.ETFXPitchRandomizer));
+        dd.particle1.GetComponent<EpicToonFX.ETFXRotation>().rotateVector = new Vector3(0, 0, 90);
+        dd.beforeAfterParticles = Prefab("beforeAfterParticles", typeof(Animator));
         dd.cleanDirtParticles = Prefab("cleanDirtParticles");
         // the timers persist with it
         foreach (Type t in new[] { typeof(CountDownTimer1), typeof(CountDownTimer2), typeof(CountDownTimerRoom2), typeof(CountDownTimerRoom3), typeof(CountDownTimerRoom4) })
@@ -224,7 +226,8 @@ public static class Menus
     // SelectLanguage with its twelve buttons in the order its indices use
     public static void Language()
     {
-        SelectLanguage s = Obj("Language", null, true, typeof(Canvas), typeof(SelectLanguage)).GetComponent<SelectLanguage>();
+        // with the localization package's example language buttons and global parameters
+        SelectLanguage s = Obj("Language", null, true, typeof(Canvas), typeof(SelectLanguage), typeof(I2.Loc.Example_ChangeLanguage), typeof(I2.Loc.GlobalParametersExample)).GetComponent<SelectLanguage>();
         s.allButtons = new[] { "English", "French", "Portuguese", "German", "Spanish", "Indonesian", "Italian", "Russian", "Japanese", "Arabic", "ChineseTraditional", "Chinese" }
             .Select(n => Label(Obj(n, s.transform, true, typeof(Image), typeof(Text), typeof(Button)), n).GetComponent<Button>()).ToArray();
     }

@@ -69,6 +69,9 @@ public static class Rooms
         ImagesLibrary library = Wire.Add<ImagesLibrary>("ImagesLibrary");
         List<Sprite> sprites = new List<Sprite>();
         Transform room = Wire.Obj("Room").transform;
+        // the room's backgrounds and wall sets, fitted to the screen
+        Wire.Fill(room.gameObject.AddComponent<ScreenResolutionHelper>());
+        room.gameObject.AddComponent<ScreenResolutionAdjust>();
         Image newRoom = Wire.Add<Image>("NewRoom", room);
         newRoom.enabled = false;
         Wire.Add<ToHideForScreenshot>("Hint", room);
@@ -144,7 +147,7 @@ public static class Rooms
         }
         library.sprites = sprites.ToArray();
 
-        UIManager ui = UI(header, ch, n == 10);
+        UI(header, n == 10);
         GameObject prefab = UnlockButtonPrefab();
 
         GameObject gmo = Wire.Obj("GameManager");
@@ -296,7 +299,7 @@ public static class Rooms
     }
 
     // UIManager with its panels, hidden as the scene holds them (room 10, without an intro, starts with the main panel)
-    static UIManager UI(string header, int ch, bool mainPanelShown)
+    static UIManager UI(string header, bool mainPanelShown)
     {
         UIManager ui = Wire.Add<UIManager>("UI");
         Transform t = ui.transform;

@@ -74,4 +74,28 @@ public class MenuTests : GameTest
         Host.Frame();
         Assert.DoesNotContain("Language", LoadedScenes());
     }
+
+    [Fact]
+    public void TheLocalizationExamplesSwitchOnlyToLanguagesTheDataHasAndFillGlobalParameters()
+    {
+        Load("Language");
+        Press<Example_ChangeLanguage>("Language", "SetLanguage", "Klingon");
+        Assert.Equal("English", LocalizationManager.CurrentLanguage);
+        Press<Example_ChangeLanguage>("Language", "SetLanguage_Spanish");
+        Assert.Equal("Spanish", LocalizationManager.CurrentLanguage);
+        Assert.Contains("Sam", LocalizationManager.GetTranslation("Winner"));
+        Assert.Contains("5", LocalizationManager.GetTranslation("Winner"));
+
+        Press<Example_ChangeLanguage>("Language", "SetLanguage_French");
+        GameObject label = new GameObject("label");
+        label.AddComponent<Text>();
+        label.AddComponent<Localize>().SetTerm("Color/Intro1");
+        GameObject note = new GameObject("note");
+        note.SetActive(false);
+        CallbackNotification callback = note.AddComponent<CallbackNotification>();
+        callback.name = label.GetComponent<Text>();
+        note.SetActive(true);
+        Assert.Equal("Spanish", LocalizationManager.CurrentLanguage);
+        Assert.Equal("Este texto cambia con el idioma.", label.GetComponent<Text>().text);
+    }
 }
