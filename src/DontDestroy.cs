@@ -27,6 +27,8 @@ public class DontDestroy : MonoBehaviour
         }
         instance = this;
         DontDestroyOnLoad(gameObject);
+        // One launch counted for the rate prompt that UIManager.ShowMainPanel opens on the third.
+        GameConstants.GameLaunchCounterForRate++;
     }
 
     public string Translate(string key)

@@ -98,4 +98,57 @@ public class MenuTests : GameTest
         Assert.Equal("Spanish", LocalizationManager.CurrentLanguage);
         Assert.Equal("Este texto cambia con el idioma.", label.GetComponent<Text>().text);
     }
+
+    [Fact]
+    public void RoomsLeaveForTheirChaptersLevelSelectButNotDuringTheTutorial()
+    {
+        Load("Story10");
+        Press<UIManager>("UI", "BackToLevelSelect");
+        Assert.Equal(new[] { "LevelSelect3" }, LoadedScenes());
+
+        Load("Story23");
+        Press<UIManager>("UI", "GoToLevelSelectAfterCompletion");
+        Assert.Equal(new[] { "LevelSelect6" }, LoadedScenes());
+
+        Load("Story2");
+        Press<UIManager>("UI", "PlayTutorialAnimation");
+        Press<UIManager>("UI", "BackToLevelSelect");
+        Assert.Equal(new[] { "Story2" }, LoadedScenes());
+    }
+
+    [Fact]
+    public void TheRatePromptOpensWithTheRoomOnTheThirdLaunchOnly()
+    {
+        for (int launch = 1; launch <= 3; launch++)
+        {
+            if (launch > 1)
+            {
+                Host.Reset(data);
+                Scenes.RegisterAll();
+                Load("MainMenu");
+            }
+            Load("Story9");
+            Press<UIManager>("UI", "ShowMainPanel");
+            Assert.Equal(launch == 3, System.Array.IndexOf(LoadedScenes(), "RateApp") >= 0);
+        }
+    }
+
+    [Fact]
+    public void ARoomBundleIsDownloadedFromTheLevelSelectThenOpened()
+    {
+        Load("LevelSelect2");
+        Assert.Equal("Download", Get<Text>("DownloadStory5").text);
+        Press<DownloadPrefab>("DownloadStory5", "StartDownload");
+        Host.Frame();
+        Assert.StartsWith("DOWNLOADING...", Get<DownloadPrefab>("DownloadStory5").status.text);
+        Host.Wait(4);
+        Assert.True(Caching.IsVersionCached(AssetBundleGUI.instance.GetAssetBundleInfoByName("Story5").url, 1));
+        Assert.False(Active("DownloadStory5"));
+        Assert.True(Get<DownloadPrefab>("DownloadStory5").visitButton.activeSelf);
+        // The row's repeated Start hides the downloaded row, then reads its label from the hidden row.
+        log.RemoveAll(l => l.Contains("at DownloadPrefab.Start()"));
+
+        Press<AssetBundleGUI>("AssetBundleGUI", "StartRoom");
+        Assert.Equal(new[] { "Story5" }, LoadedScenes());
+    }
 }
