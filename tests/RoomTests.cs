@@ -232,4 +232,31 @@ public class RoomTests : GameTest
         Load("Story4");
         Assert.Contains("DigADrain", LoadedScenes());
     }
+
+    [Fact]
+    public void ThePipeAndDrainMiniGamesSaveTheirResultsAndCloseWhenTheLastSliderStops()
+    {
+        Save(("Coins", 1000));
+        Load("Story4");
+        Press<Scene4Flow>("GameManager", "UnlockFirstObject");
+        Assert.Contains("UnclogPipes", LoadedScenes());
+        StopSliders();
+        Assert.DoesNotContain("UnclogPipes", LoadedScenes());
+        Assert.Equal(1, PlayerPrefs.GetInt("PipesUnclogged"));
+        Assert.Equal(0, PlayerPrefs.GetInt("StartedUnclogPipes"));
+
+        Save(("StartedDigADrain", 1));
+        Load("Story4");
+        StopSliders();
+        Assert.DoesNotContain("DigADrain", LoadedScenes());
+        Assert.Equal(1, PlayerPrefs.GetInt("DrainDug"));
+
+        Save(("StartedDigADrainRoom7", 1));
+        Load("Story7");
+        Assert.Contains("DigADrainRoom7", LoadedScenes());
+        StopSliders();
+        Assert.DoesNotContain("DigADrainRoom7", LoadedScenes());
+        Assert.Equal(1, PlayerPrefs.GetInt("DrainDugRoom7"));
+        Assert.Equal(0, PlayerPrefs.GetInt("StartedDigADrainRoom7"));
+    }
 }
