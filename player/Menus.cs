@@ -63,6 +63,8 @@ public static class Menus
         ev.mainImage = ev.GetComponent<Image>();
         Fill(ev);
         ev.unlockAnime.enabled = false;
+        // the testers' score panel; it hides itself in Awake until a tester's button shows it
+        Fill(Obj("ScoreCalculator", menu.transform, true, typeof(Canvas), typeof(ScoreCalculator)).GetComponent<ScoreCalculator>());
     }
 
     static void Boot()

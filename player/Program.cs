@@ -297,7 +297,8 @@ public static class Program
             return;
         }
         string[] cm = t[m].Split('.');
-        Component c = go.GetComponents<Component>().FirstOrDefault(x => x != null && x.GetType().Name == cm[0]);
+        // a button's persistent call may also target the GameObject itself (GameObject.SetActive true)
+        object c = cm[0] == "GameObject" ? go : (object)go.GetComponents<Component>().FirstOrDefault(x => x != null && x.GetType().Name == cm[0]);
         if (c == null)
         {
             Console.WriteLine("error: " + PathOf(go) + " has no " + cm[0] + " (it has " + string.Join(", ", go.GetComponents<Component>().Select(x => x.GetType().Name)) + ")");
@@ -348,7 +349,14 @@ public static class Program
             }
             else
             {
-                Host.Invoke(c, cm[1], arg);
+                if (c is Component component)
+                {
+                    Host.Invoke(component, cm[1], arg);
+                }
+                else
+                {
+                    mi.Invoke(c, new[] { arg });
+                }
             }
         }
         catch (Exception e)

@@ -85,8 +85,9 @@ public class Match3Tests : GameTest
         Assert.Equal(3, GameConstants.Level);
         Assert.Equal("3", Get<Text>("UI/levelText").text);
 
-        // the tester panel as the smallest scene would hold it: a canvas, label template, texts
-        ScoreCalculator sc = Wire.Fill(new GameObject("ScoreCalculator", typeof(Canvas), typeof(ScoreCalculator)).GetComponent<ScoreCalculator>());
+        Load("MainMenu");
+        ScoreCalculator sc = Get<ScoreCalculator>("MainMenu/ScoreCalculator");
+        Assert.False(sc.gameObject.activeSelf);
         sc.gameObject.SetActive(true);
         Host.Frame();
         Press<ScoreCalculator>("ScoreCalculator", "PrevLevel");
