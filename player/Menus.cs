@@ -232,6 +232,8 @@ public static class Menus
         SelectLanguage s = Obj("Language", null, true, typeof(Canvas), typeof(SelectLanguage), typeof(I2.Loc.Example_ChangeLanguage), typeof(I2.Loc.GlobalParametersExample)).GetComponent<SelectLanguage>();
         s.allButtons = new[] { "English", "French", "Portuguese", "German", "Spanish", "Indonesian", "Italian", "Russian", "Japanese", "Arabic", "ChineseTraditional", "Chinese" }
             .Select(n => Label(Obj(n, s.transform, true, typeof(Image), typeof(Text), typeof(Button)), n).GetComponent<Button>()).ToArray();
+        // a text box that shows typed Arabic right to left
+        Obj("ArabicInput", s.transform, true, typeof(InputField), typeof(Arabic_UGUI_InputField));
     }
 
     public static void RateApp()

@@ -1,4 +1,3 @@
-using EpicToonFX;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -32,20 +31,16 @@ public class EffectsTests : GameTest
     }
 
     [Fact]
-    public void EffectsFadeTheirLightRotateAndVaryTheirPitch()
+    public void TheParticlesOfAChosenStyleFadeTheirLightRotateAndVaryTheirPitch()
     {
-        GameObject fx = new GameObject("fx");
-        Light light = fx.AddComponent<Light>();
-        light.intensity = 2;
-        fx.AddComponent<ETFXLightFade>().life = 0.2f;
-        ETFXRotation spin = fx.AddComponent<ETFXRotation>();
-        spin.rotateVector = new Vector3(0, 0, 90);
-        AudioSource sound = fx.AddComponent<AudioSource>();
-        fx.AddComponent<ETFXPitchRandomizer>();
-
-        Host.Frame();
-        Assert.InRange(sound.pitch, 0.9f, 1.1f);
-        Assert.InRange(light.intensity, 0.01f, 1.99f);
+        Save(("Coins", 2000));
+        Load("Story2");
+        Press<Scene2Flow>("GameManager", "BedPurchased");
+        Press<UIManager>("UI", "ConfirmApplyOption");
+        GameObject fx = Find("particle1(Clone)");
+        Light light = fx.GetComponent<Light>();
+        Assert.InRange(fx.GetComponent<AudioSource>().pitch, 0.9f, 1.1f);
+        Assert.InRange(light.intensity, 0.01f, 0.99f);
         Host.Wait(1);
         Assert.True(fx.GetComponent<Light>() == null);
         Assert.InRange(fx.transform.localEulerAngles.z, 80f, 100f);
@@ -54,12 +49,10 @@ public class EffectsTests : GameTest
     [Fact]
     public void TheArabicInputFieldShowsTheTypedTextRightToLeft()
     {
-        GameObject box = new GameObject("box");
-        InputField field = box.AddComponent<InputField>();
-        Arabic_UGUI_InputField arabic = box.AddComponent<Arabic_UGUI_InputField>();
-        field.text = "abc";
-        arabic.CopyText();
-        arabic.CorrectText();
-        Assert.Equal("cba", field.text);
+        Load("Language");
+        Get<InputField>("ArabicInput").text = "abc";
+        Press<Arabic_UGUI_InputField>("ArabicInput", "CopyText");
+        Press<Arabic_UGUI_InputField>("ArabicInput", "CorrectText");
+        Assert.Equal("cba", Get<InputField>("ArabicInput").text);
     }
 }
