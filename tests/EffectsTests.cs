@@ -5,12 +5,11 @@ using Xunit;
 /// <summary>Job 19: screen fitting, the effect scripts and the Arabic input field.</summary>
 public class EffectsTests : GameTest
 {
-    static ScreenResolutionHelper Fitting(int width, int height)
+    ScreenResolutionHelper Fitting(int width, int height)
     {
         Host.SetScreen(width, height);
-        ScreenResolutionHelper fit = Wire.Fill(new GameObject("Room").AddComponent<ScreenResolutionHelper>());
-        Host.Frame();
-        return fit;
+        Load("Story2");
+        return Get<ScreenResolutionHelper>("Room");
     }
 
     [Fact]
