@@ -105,7 +105,7 @@ public class EventRewardSystem : MonoBehaviour {
                 mainPanel.SetActive(true);
                 checkPops[i].GetComponentInChildren<Button>().interactable = true;
                 checkPops[i].gameObject.SetActive(true);                
-                CollectReward(checkpointLevelNums[i]);
+                CollectReward(i);
             }
         }
     }

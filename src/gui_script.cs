@@ -462,6 +462,11 @@ public class gui_script : MonoBehaviour
 	//------------------------------------------------------------------------------
 	public void ActivateLoseScreen()
 	{
+		// A failed level spends a life, unless hearts forever was bought.
+		if (GameConstants.HeartForeverPurchased != 1 && GameConstants.lifes > 0) {
+			GameConstants.lifes--;
+		}
+		CurrentUser.main [ItemID.life] = GameConstants.lifes;
 		// With no lives, restart is hidden and exit is moved to the horizontal centre.
 		if(CurrentUser.main[ItemID.life] == 0)
 		{

@@ -8,11 +8,14 @@ public class EventRoomTests : GameTest
     [Fact]
     public void APassedCheckpointPaysItsGemsAndTheBalanceShowsSnowflakes()
     {
-        Save(("ChristmasCoins", 1000), ("CurrentChristmasLevel", 551));
+        Save(("ChristmasCoins", 1000), ("CurrentChristmasLevel", 550));
         Load("Event01");
         Assert.Equal("1000", Get<Text>("EventContentChanger/coinsValueText").text);
-        Assert.Equal("5", Get<Text>("EventContentChanger/levelNum").text);
-        Assert.Equal("4", Get<Text>("winsCountText").text);
+        Assert.Equal("4", Get<Text>("EventContentChanger/levelNum").text);
+        Assert.Equal("3", Get<Text>("winsCountText").text);
+        Assert.Equal("10", Get<Text>("gemsReceivedText").text);
+        Assert.Equal(10, GameConstants.Gems);
+        Assert.Equal(1, PlayerPrefs.GetInt("CollectedEventReward549"));
 
         Press<Event1Flow>("GameManager", "BedPurchased");
         Assert.Equal(900, GameConstants.ChristmasCoins);
@@ -20,10 +23,14 @@ public class EventRoomTests : GameTest
         Assert.Equal("900", Get<Text>("EventContentChanger/coinsValueText").text);
         Press<UIManager>("UI", "StartGame");
         Assert.True(Active("EventRewardSystem/mainPanel"));
+
+        // one more event level won: the checkpoint pops again but is not paid twice
+        GameConstants.CurrentChristmasLevel = 551;
+        Load("Event01");
         Press<EventRewardSystem>("EventRewardSystem", "PopLastCompletedLevel");
-        Assert.Equal("10", Get<Text>("gemsReceivedText").text);
+        Press<EventRewardSystem>("EventRewardSystem", "PopLastCompletedLevel");
+        Assert.True(Active("EventRewardSystem/CheckPop0"));
         Assert.Equal(10, GameConstants.Gems);
-        Assert.Equal(1, PlayerPrefs.GetInt("CollectedEventReward549"));
 
         Press<EventRewardSystem>("EventRewardSystem", "StartGame");
         Host.Frames(10);

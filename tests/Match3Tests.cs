@@ -145,11 +145,12 @@ public class Match3Tests : GameTest
     }
 
     [Fact]
-    public void LosingShowsTheLoseScreenAndRestartReplaysOnlyWhileLivesRemain()
+    public void LosingSpendsALifeAndRestartReplaysOnlyWhileLivesRemain()
     {
         StartLevel();
         SessionInfo.current.rule.Fail();
         Assert.Equal("YouLose", UIAssistant.main.currentPage);
+        Assert.Equal(4, GameConstants.lifes);
         Assert.True(Active("Game/loseRestartButton"));
         gui_script first = gui_script.ins;
         Press<gui_script>("Game", "RestartLevel");
@@ -157,15 +158,33 @@ public class Match3Tests : GameTest
         Assert.True(first == null);
         Assert.Equal(new[] { "Game" }, LoadedScenes());
 
-        Save(("lifes", 0));
+        Save(("lifes", 1));
         Press<StartLevelButton>("StartLevelButton", "OnClick");
         SessionInfo.current.rule.Fail();
+        Assert.Equal(0, GameConstants.lifes);
         Assert.False(Active("Game/loseRestartButton"));
         Assert.Equal(0, Get<RectTransform>("Game/loseExitButton").anchoredPosition.x);
         Press<gui_script>("Game", "RestartLevel");
         Host.Frames(10);
         Assert.True(Active("Game/notEnoughLivesPanel"));
         Assert.Equal(new[] { "Game" }, LoadedScenes());
+
+        Load("Story2");
+        Press<UIManager>("UI", "StartGame");
+        Assert.True(Active("UI/notEnoughLivesPanel"));
+        Away(31);
+        Assert.Equal(1, GameConstants.lifes);
+    }
+
+    [Fact]
+    public void HeartsForeverLoseNoLife()
+    {
+        Save(("HeartForeverPurchased", 1), ("lifes", 1));
+        StartLevel();
+        SessionInfo.current.rule.Fail();
+        Assert.Equal("YouLose", UIAssistant.main.currentPage);
+        Assert.Equal(1, GameConstants.lifes);
+        Assert.True(Active("Game/loseRestartButton"));
     }
 
     [Fact]
