@@ -115,10 +115,7 @@ public static class Rooms
             rug.objName[i] = Sprite(sprites, prefix + "_Rug_" + (i + 1));
             rug.objPos[i] = new Vector2(-200 + 200 * i, -50);
         }
-        if (n != 10)
-        {
-            p[1].secondaryObj = rug;  // (room 10's bed comes unlocked without a style on first load)
-        }
+        p[1].secondaryObj = rug;
 
         int total = 4;
         string miniGame = n == 4 ? "DigADrain" : n == 7 ? "DigADrainRoom7" : null;
@@ -134,11 +131,6 @@ public static class Rooms
             p[0].dontCountObj = true;
             total = 3;
         }
-        if (n == 10)
-        {
-            // room 10's flow has no purchase of its own: the bed comes with the room
-            p[0].isUnlockedByDefault = true;
-        }
         p[0].dummy = Wire.Obj("Dummy", p[0].transform.parent.parent, false, typeof(Image));
         if (n == 1)
         {
@@ -147,7 +139,7 @@ public static class Rooms
         }
         library.sprites = sprites.ToArray();
 
-        UI(header, n == 10);
+        UI(header);
         GameObject prefab = UnlockButtonPrefab();
 
         GameObject gmo = Wire.Obj("GameManager");
@@ -298,8 +290,8 @@ public static class Rooms
         return Host.AsPrefab(b);
     }
 
-    // UIManager with its panels, hidden as the scene holds them (room 10, without an intro, starts with the main panel)
-    static UIManager UI(string header, bool mainPanelShown)
+    // UIManager with its panels, hidden as the scene holds them
+    static UIManager UI(string header)
     {
         UIManager ui = Wire.Add<UIManager>("UI");
         Transform t = ui.transform;
@@ -356,7 +348,7 @@ public static class Rooms
                 ((GameObject)f.GetValue(ui)).SetActive(false);
             }
         }
-        ui.mainPanel.SetActive(mainPanelShown);
+        ui.mainPanel.SetActive(false);
         ui.continueButton.gameObject.SetActive(false);
         ui.tutorialAnimator.enabled = false;
         ui.settingsPopout.enabled = false;
