@@ -17,6 +17,7 @@ public static class Program
   call PATH Component.Method [arg]  press a button wired to that handler, then run one frame
   click PATH                        tap the Button on PATH (its listeners run), then run one frame
   win | lose                        the match-three board's outcome: the level's goal reached / failed
+  dynamite MOVES                    a dynamite on the match-three board that explodes after MOVES moves
   key NAME | tap                    press a key (KeyCode name) / the mouse, then run one frame
   wait SECONDS | frames N           let time pass
   show PATH                         an object's state, its components' visible state, its children
@@ -166,6 +167,23 @@ public static class Program
                 }
                 Frames(1);
                 Console.WriteLine("level " + Yurowm.GameCore.SessionInfo.current.outcome);
+                break;
+            case "dynamite":
+                int layers;
+                if (!int.TryParse(rest, out layers) || layers < 1)
+                {
+                    Console.WriteLine("error: dynamite MOVES (1 or more)");
+                    return;
+                }
+                if (Yurowm.GameCore.SessionInfo.current == null)
+                {
+                    Console.WriteLine("error: no match-three level is being played (StartLevelButton.OnClick starts one)");
+                    return;
+                }
+                Dynamite dynamite = Wire.Add<Dynamite>("Dynamite");
+                dynamite.layer = layers;
+                dynamite.shownLayer = layers;
+                Console.WriteLine("dynamite on the board, " + layers + " moves left");
                 break;
             case "tap": Host.PressMouse(0); Frames(1); Console.WriteLine("tapped"); break;
             case "wait":

@@ -25,6 +25,7 @@ public abstract class GameTest : IDisposable
         UnityEngine.Advertisements.Advertisement.adsReady = true;
         Yurowm.GameCore.SessionInfo.current = null;
         Yurowm.GameCore.LevelAssistant.selected = null;
+        Yurowm.GameCore.Project.ClearDelegates();
         GameConstants.playingEvent = false;
         Scenes.RegisterAll();
         Load("MainMenu");

@@ -169,6 +169,26 @@ public class Match3Tests : GameTest
     }
 
     [Fact]
+    public void ADynamiteLosesALayerAMoveAndItsExplosionFailsTheLevelWhenTheBoardWaits()
+    {
+        StartLevel();
+        Dynamite dynamite = Wire.Add<Dynamite>("Dynamite");
+        dynamite.layer = 2;
+        Host.PressKey(KeyCode.Alpha3);
+        Host.Frame();
+        Assert.Equal(1, dynamite.shownLayer);
+        Host.Frame();
+        Assert.Equal("Field", UIAssistant.main.currentPage);
+        Host.PressKey(KeyCode.Alpha3);
+        Host.Frame();
+        Assert.True(dynamite == null);
+        Assert.Null(SessionInfo.current.outcome);
+        Host.Frame();
+        Assert.Equal("Failed", SessionInfo.current.outcome);
+        Assert.Equal("YouLose", UIAssistant.main.currentPage);
+    }
+
+    [Fact]
     public void BoostersAreBoughtWithGemsAndTooFewOpenTheStore()
     {
         Save(("Gems", 100));

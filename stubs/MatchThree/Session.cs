@@ -1,8 +1,11 @@
 // Stand-in for the match-three framework's level sessions (LevelAssistant, LevelDesign, SessionAssistant,
 // SessionInfo, SessionSettings, LevelRule, Project): a session counts its moves and ends won or failed,
-// firing the level delegates and showing the "YouWin" / "YouLose" page; the board itself is not played.
+// firing the level delegates and showing the "YouWin" / "YouLose" page; after a move the game's move
+// reactions run and the board switches to Wait; the board itself is not played.
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Events;
 
@@ -63,6 +66,24 @@ namespace Yurowm.GameCore
                 UIAssistant.main.ShowPage("Field");
             }
         }
+
+        // After a move: the game's move reactions one after another, highest priority first, then the
+        // board waits (Project.onPlayingModeChanged with Wait).
+        internal IEnumerator MoveReactions()
+        {
+            IEnumerable<Reaction> reactions = AppDomain.CurrentDomain.GetAssemblies()
+                .Where(a => a.GetReferencedAssemblies().Any(n => n.Name == typeof(Reaction).Assembly.GetName().Name))
+                .SelectMany(a => a.GetTypes())
+                .Where(t => t.IsSubclassOf(typeof(Reaction)) && !t.IsAbstract)
+                .Select(t => (Reaction)Activator.CreateInstance(t))
+                .Where(r => r.GetReactionType() == ReactionType.Move)
+                .OrderByDescending(r => r.GetPriority());
+            foreach (Reaction reaction in reactions.ToList())
+            {
+                yield return reaction.React();
+            }
+            Project.onPlayingModeChanged.Invoke(PlayingMode.Wait);
+        }
     }
 
     public class SessionSettings
@@ -102,12 +123,16 @@ namespace Yurowm.GameCore
             moves++;
         }
 
-        // Out of moves, the level fails.
+        // A move made: the board reacts (see SessionAssistant.MoveReactions); out of moves, the level fails.
         public void BurnMove()
         {
             if (moves > 0)
             {
                 moves--;
+            }
+            if (SessionAssistant.main != null)
+            {
+                SessionAssistant.main.StartCoroutine(SessionAssistant.main.MoveReactions());
             }
             if (moves == 0)
             {
