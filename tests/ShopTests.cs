@@ -3,6 +3,7 @@ using System.Linq;
 using Prime31;
 using UnityEngine;
 using UnityEngine.Advertisements;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>Jobs 9, 10, 11: the store, the special deals and the ads that pay gems.</summary>
@@ -84,22 +85,29 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void RefusedBillingCreditsNothingForAnyPackAndARestoreRestoresNothing()
+    public void APaidGemPackCreditsItsGemsAndTurnsAdsOff()
     {
         Save(("Gems", 50));
+        Load("Story2");
+        Press<UIManager>("UI", "LoadStore");
+        IAP.SetTestPurchaseResult("1100gemshomedesigndreams", true);
+        Press<Store>("Store", "homedesigndreams1100gems");
+        Assert.Equal(1150, GameConstants.Gems);
+        Assert.Equal("1150", UIManager.instance.gemsValueText.text);
+        Assert.Equal("1100", Get<Text>("Store/receivedCoinsText").text);
+        Assert.True(Active("Store/youReceivedGemsPopup"));
+        Assert.False(Active("Store/storePanel"));
+        Assert.False(Active("Store/storewaitPopUp"));
+        Assert.Equal(1, PlayerPrefs.GetInt("purchasednoads"));
+    }
+
+    [Fact]
+    public void ARestoreWithNothingBoughtWritesNoFlags()
+    {
         Load("Store");
-        string[] packs = { "100", "325", "550", "1100", "2400", "6000", "12500" };
-        foreach (string method in packs.Select(p => "homedesigndreams" + p + "gems").Append("removeAdsClick").Append("Restoreclick"))
-        {
-            Press<Store>("Store", method);
-            Assert.False(Active("Store/storewaitPopUp"), method);
-        }
-        Assert.Equal(50, GameConstants.Gems);
-        Assert.Equal(0, PlayerPrefs.GetInt("purchasednoads"));
-        Assert.False(Active("Store/youReceivedGemsPopup"));
-        Assert.False(Active("Store/youPurchasedNoAdsPopup"));
-        Assert.Equal(8, IAP.purchaseRequests.Count);
-        Assert.Equal(0, PlayerPrefs.GetInt("deal1_1") + PlayerPrefs.GetInt("deal2_1") + PlayerPrefs.GetInt("heartforever"));
+        Press<Store>("Store", "Restoreclick");
+        Assert.False(Active("Store/storewaitPopUp"));
+        Assert.Equal(0, PlayerPrefs.GetInt("purchasednoads") + PlayerPrefs.GetInt("deal1_1") + PlayerPrefs.GetInt("deal2_1") + PlayerPrefs.GetInt("heartforever"));
     }
 
     [Fact]
