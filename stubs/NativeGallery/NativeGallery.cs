@@ -7,7 +7,6 @@ public static class NativeGallery
 {
     public enum Permission
     {
-        Denied = 0,
         Granted = 1,
         ShouldAsk = 2
     }

@@ -76,11 +76,6 @@ namespace Prime31
             signedIn = false;
         }
 
-        public static void showLeaderboard(string leaderboardId)
-        {
-            shownLeaderboards.Add(leaderboardId);
-        }
-
         public static void showLeaderboards()
         {
             shownLeaderboards.Add(string.Empty);
