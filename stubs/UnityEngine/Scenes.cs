@@ -12,7 +12,6 @@ namespace UnityEngine
         public float progress => m_Progress;
         public bool isDone => m_Done;
         public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
         public event Action<AsyncOperation> completed;
         internal void Finish() { m_Progress = 1; m_Done = true; completed?.Invoke(this); }
     }
@@ -36,15 +35,9 @@ namespace UnityEngine.SceneManagement
         internal SceneData d;
         internal Scene(SceneData d) { this.d = d; }
         public string name => d?.name;
-        public string path => d == null ? "" : "Assets/Scenes/" + d.name + ".unity";
         public int buildIndex => d?.buildIndex ?? -1;
-        public bool isLoaded => d != null && d.isLoaded;
         public int handle => d?.handle ?? 0;
-        public bool IsValid() => d != null;
-        public int rootCount => GetRootGameObjects().Length;
         public GameObject[] GetRootGameObjects() { SceneData s = d; return Engine.objects.Where(g => g.sceneData == s && g.transform.parent == null).ToArray(); }
-        public static bool operator ==(Scene a, Scene b) => a.d == b.d;
-        public static bool operator !=(Scene a, Scene b) => a.d != b.d;
         public override bool Equals(object o) => o is Scene s && s.d == d;
         public override int GetHashCode() => handle;
     }
@@ -60,20 +53,8 @@ namespace UnityEngine.SceneManagement
         internal static void ClearEvents() { sceneLoaded = null; sceneUnloaded = null; activeSceneChanged = null; }
 
         public static int sceneCount => Engine.loaded.Count;
-        public static int sceneCountInBuildSettings => Engine.builders.Count;
-        public static Scene GetActiveScene() => new Scene(Engine.active);
-        public static bool SetActiveScene(Scene scene)
-        {
-            if (scene.d == null || !scene.d.isLoaded) return false;
-            SceneData old = Engine.active;
-            Engine.active = scene.d;
-            RaiseActive(old, scene.d);
-            return true;
-        }
         public static Scene GetSceneAt(int index) => new Scene(Engine.loaded[index]);
         public static Scene GetSceneByName(string name) => new Scene(Engine.loaded.LastOrDefault(s => s.name == name));
-        public static Scene GetSceneByBuildIndex(int buildIndex) => new Scene(Engine.loaded.LastOrDefault(s => s.buildIndex == buildIndex));
-        public static void MoveGameObjectToScene(GameObject go, Scene scene) { if (go.transform.parent == null) Engine.MoveToScene(go, scene.d, false); }
 
         public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
         public static void LoadScene(int sceneBuildIndex) => LoadScene(sceneBuildIndex, LoadSceneMode.Single);
@@ -81,8 +62,6 @@ namespace UnityEngine.SceneManagement
         public static void LoadScene(string sceneName, LoadSceneMode mode) => Engine.Later(() => Engine.LoadNow(sceneName, mode));
 
         public static AsyncOperation LoadSceneAsync(string sceneName) => LoadSceneAsync(sceneName, LoadSceneMode.Single);
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) => LoadSceneAsync(Engine.SceneName(sceneBuildIndex), LoadSceneMode.Single);
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode) => LoadSceneAsync(Engine.SceneName(sceneBuildIndex), mode);
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
         {
             var op = new AsyncOperation();
@@ -91,7 +70,6 @@ namespace UnityEngine.SceneManagement
         }
 
         public static AsyncOperation UnloadSceneAsync(string sceneName) => UnloadSceneAsync(GetSceneByName(sceneName));
-        public static AsyncOperation UnloadSceneAsync(int sceneBuildIndex) => UnloadSceneAsync(GetSceneByBuildIndex(sceneBuildIndex));
         public static AsyncOperation UnloadSceneAsync(Scene scene)
         {
             SceneData s = scene.d;
