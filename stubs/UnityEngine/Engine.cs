@@ -340,7 +340,7 @@ namespace UnityEngine
                 return null;
             }
             if (routine == null) throw new NullReferenceException("routine is null");
-            var c = new Coroutine { owner = owner, method = method, root = routine };
+            var c = new Coroutine { owner = owner, method = method };
             c.stack.Add(routine);
             coroutines.Add(c);
             Step(c);
@@ -369,7 +369,6 @@ namespace UnityEngine
                 switch (y)
                 {
                     case WaitForSeconds w: c.wait = w; c.until = (float)(clock + w.m_Seconds); return;
-                    case CustomYieldInstruction cy: if (cy.keepWaiting) { c.wait = cy; return; } continue;
                     case IEnumerator e: c.stack.Add(e); continue;
                     case Coroutine co: if (co.done) continue; c.wait = co; return;
                     case AsyncOperation op: if (op.isDone) continue; c.wait = op; return;
@@ -386,7 +385,6 @@ namespace UnityEngine
             switch (c.wait)
             {
                 case WaitForSeconds _: return clock >= c.until - 1e-6;
-                case CustomYieldInstruction cy: return !cy.keepWaiting;
                 case Coroutine co: return co.done;
                 case AsyncOperation op: return op.isDone;
                 default: return true;
