@@ -27,8 +27,7 @@ namespace UnityEngine
         internal static SceneData active, ddol;
         static SceneData building;
         static bool inFrame;
-        static double clock, realClock;
-        internal static float levelLoadTime;
+        static double clock;
         internal static Camera fallbackCamera;
 
         static Engine() { Reset(); }
@@ -42,8 +41,8 @@ namespace UnityEngine
             ddol = new SceneData("DontDestroyOnLoad", -1) { isLoaded = true };
             active = new SceneData("", -1) { isLoaded = true };
             loaded.Add(active);
-            building = null; inFrame = false; clock = realClock = 0; levelLoadTime = 0; fallbackCamera = null;
-            Time.time = Time.deltaTime = Time.unscaledTime = Time.unscaledDeltaTime = 0;
+            building = null; inFrame = false; clock = 0; fallbackCamera = null;
+            Time.time = Time.deltaTime = 0;
             Time.frameCount = 0; Time.scale = 1;
             Input.pendingKeys.Clear(); Input.keys.Clear(); Input.pendingMouse.Clear(); Input.mouse.Clear();
         }
@@ -457,7 +456,6 @@ namespace UnityEngine
             List<GameObject> born = objects.Where(g => g.pending).ToList();
             foreach (GameObject g in born) g.pending = false;
             foreach (GameObject g in born) Refresh(g, false);
-            if (mode == LoadSceneMode.Single) levelLoadTime = (float)clock;
             SceneManager.RaiseLoaded(sd, mode);
             if (active != old) SceneManager.RaiseActive(old, active);
         }
@@ -492,9 +490,8 @@ namespace UnityEngine
             {
                 RunLater();
                 float dt = Host.frameTime;
-                realClock += dt; clock += dt * Time.scale;
+                clock += dt * Time.scale;
                 Time.frameCount++;
-                Time.unscaledDeltaTime = dt; Time.unscaledTime = (float)realClock;
                 Time.deltaTime = dt * Time.scale; Time.time = (float)clock;
                 Input.keys.UnionWith(Input.pendingKeys); Input.pendingKeys.Clear();
                 Input.mouse.UnionWith(Input.pendingMouse); Input.pendingMouse.Clear();
