@@ -191,7 +191,7 @@ namespace UnityEngine
 
         static GameObject CloneTree(GameObject s, Dictionary<Object, Object> map, List<(Component, Component)> pairs)
         {
-            var g = new GameObject(s.name) { tag = s.tag, layer = s.layer };
+            var g = new GameObject(s.name);
             g.self = s.self;
             map[s] = g;
             foreach (Component c in s.comps)
@@ -218,11 +218,7 @@ namespace UnityEngine
             {
                 Transform dt = (Transform)d;
                 dt.localPosition = st.localPosition; dt.localRotation = st.localRotation; dt.localScale = st.localScale;
-                if (s is RectTransform sr && d is RectTransform dr)
-                {
-                    dr.sizeDelta = sr.sizeDelta; dr.anchorMin = sr.anchorMin; dr.anchorMax = sr.anchorMax; dr.pivot = sr.pivot;
-                    dr.offsetMin = sr.offsetMin; dr.offsetMax = sr.offsetMax;
-                }
+                if (s is RectTransform sr && d is RectTransform dr) dr.sizeDelta = sr.sizeDelta;
                 return;
             }
             if (s is Behaviour sb) ((Behaviour)d).m_Enabled = sb.m_Enabled;
@@ -313,15 +309,6 @@ namespace UnityEngine
             Type t = mb.GetType();
             if (!perFrame.TryGetValue(t, out var h)) perFrame[t] = h = (FindMethod(t, "Update", 0), FindMethod(t, "LateUpdate", 0));
             return h;
-        }
-
-        internal static void CallOnAll(GameObject g, string name, object arg)
-        {
-            foreach (MonoBehaviour mb in g.comps.OfType<MonoBehaviour>().ToArray())
-            {
-                MethodInfo m = FindMethod(mb.GetType(), name, arg == null ? -1 : 1);
-                if (m != null) Call(mb, m, m.GetParameters().Length == 0 ? null : new[] { arg }, false);
-            }
         }
 
         internal static void Broadcast(string name, object arg)
