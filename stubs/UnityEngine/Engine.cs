@@ -62,8 +62,7 @@ namespace UnityEngine
             if (typeof(Transform).IsAssignableFrom(type)) return g.transform;
             if (required)
                 foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                    foreach (Type t in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-                        if (t != null && g.GetComponent(t) == null) AddRaw(g, t);
+                    if (g.GetComponent(r.m_Type0) == null) AddRaw(g, r.m_Type0);
             var c = (Component)Activator.CreateInstance(type, true);
             c.go = g;
             g.comps.Add(c);
