@@ -27,8 +27,7 @@ namespace UnityEngine
         internal static SceneData active, ddol;
         static SceneData building;
         static bool inFrame;
-        static double clock, realClock;
-        internal static float levelLoadTime;
+        static double clock;
         internal static Camera fallbackCamera;
 
         static Engine() { Reset(); }
@@ -42,8 +41,8 @@ namespace UnityEngine
             ddol = new SceneData("DontDestroyOnLoad", -1) { isLoaded = true };
             active = new SceneData("", -1) { isLoaded = true };
             loaded.Add(active);
-            building = null; inFrame = false; clock = realClock = 0; levelLoadTime = 0; fallbackCamera = null;
-            Time.time = Time.deltaTime = Time.unscaledTime = Time.unscaledDeltaTime = 0;
+            building = null; inFrame = false; clock = 0; fallbackCamera = null;
+            Time.time = Time.deltaTime = 0;
             Time.frameCount = 0; Time.scale = 1;
             Input.pendingKeys.Clear(); Input.keys.Clear(); Input.pendingMouse.Clear(); Input.mouse.Clear();
         }
@@ -63,8 +62,7 @@ namespace UnityEngine
             if (typeof(Transform).IsAssignableFrom(type)) return g.transform;
             if (required)
                 foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                    foreach (Type t in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-                        if (t != null && g.GetComponent(t) == null) AddRaw(g, t);
+                    if (g.GetComponent(r.m_Type0) == null) AddRaw(g, r.m_Type0);
             var c = (Component)Activator.CreateInstance(type, true);
             c.go = g;
             g.comps.Add(c);
@@ -192,7 +190,7 @@ namespace UnityEngine
 
         static GameObject CloneTree(GameObject s, Dictionary<Object, Object> map, List<(Component, Component)> pairs)
         {
-            var g = new GameObject(s.name) { tag = s.tag, layer = s.layer };
+            var g = new GameObject(s.name);
             g.self = s.self;
             map[s] = g;
             foreach (Component c in s.comps)
@@ -219,11 +217,7 @@ namespace UnityEngine
             {
                 Transform dt = (Transform)d;
                 dt.localPosition = st.localPosition; dt.localRotation = st.localRotation; dt.localScale = st.localScale;
-                if (s is RectTransform sr && d is RectTransform dr)
-                {
-                    dr.sizeDelta = sr.sizeDelta; dr.anchorMin = sr.anchorMin; dr.anchorMax = sr.anchorMax; dr.pivot = sr.pivot;
-                    dr.offsetMin = sr.offsetMin; dr.offsetMax = sr.offsetMax;
-                }
+                if (s is RectTransform sr && d is RectTransform dr) dr.sizeDelta = sr.sizeDelta;
                 return;
             }
             if (s is Behaviour sb) ((Behaviour)d).m_Enabled = sb.m_Enabled;
@@ -316,15 +310,6 @@ namespace UnityEngine
             return h;
         }
 
-        internal static void CallOnAll(GameObject g, string name, object arg)
-        {
-            foreach (MonoBehaviour mb in g.comps.OfType<MonoBehaviour>().ToArray())
-            {
-                MethodInfo m = FindMethod(mb.GetType(), name, arg == null ? -1 : 1);
-                if (m != null) Call(mb, m, m.GetParameters().Length == 0 ? null : new[] { arg }, false);
-            }
-        }
-
         internal static void Broadcast(string name, object arg)
         {
             foreach (MonoBehaviour mb in behaviours.ToArray())
@@ -340,7 +325,7 @@ namespace UnityEngine
                 return null;
             }
             if (routine == null) throw new NullReferenceException("routine is null");
-            var c = new Coroutine { owner = owner, method = method, root = routine };
+            var c = new Coroutine { owner = owner, method = method };
             c.stack.Add(routine);
             coroutines.Add(c);
             Step(c);
@@ -369,7 +354,6 @@ namespace UnityEngine
                 switch (y)
                 {
                     case WaitForSeconds w: c.wait = w; c.until = (float)(clock + w.m_Seconds); return;
-                    case CustomYieldInstruction cy: if (cy.keepWaiting) { c.wait = cy; return; } continue;
                     case IEnumerator e: c.stack.Add(e); continue;
                     case Coroutine co: if (co.done) continue; c.wait = co; return;
                     case AsyncOperation op: if (op.isDone) continue; c.wait = op; return;
@@ -386,7 +370,6 @@ namespace UnityEngine
             switch (c.wait)
             {
                 case WaitForSeconds _: return clock >= c.until - 1e-6;
-                case CustomYieldInstruction cy: return !cy.keepWaiting;
                 case Coroutine co: return co.done;
                 case AsyncOperation op: return op.isDone;
                 default: return true;
@@ -459,7 +442,6 @@ namespace UnityEngine
             List<GameObject> born = objects.Where(g => g.pending).ToList();
             foreach (GameObject g in born) g.pending = false;
             foreach (GameObject g in born) Refresh(g, false);
-            if (mode == LoadSceneMode.Single) levelLoadTime = (float)clock;
             SceneManager.RaiseLoaded(sd, mode);
             if (active != old) SceneManager.RaiseActive(old, active);
         }
@@ -494,9 +476,8 @@ namespace UnityEngine
             {
                 RunLater();
                 float dt = Host.frameTime;
-                realClock += dt; clock += dt * Time.scale;
+                clock += dt * Time.scale;
                 Time.frameCount++;
-                Time.unscaledDeltaTime = dt; Time.unscaledTime = (float)realClock;
                 Time.deltaTime = dt * Time.scale; Time.time = (float)clock;
                 Input.keys.UnionWith(Input.pendingKeys); Input.pendingKeys.Clear();
                 Input.mouse.UnionWith(Input.pendingMouse); Input.pendingMouse.Clear();
