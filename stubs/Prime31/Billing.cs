@@ -9,8 +9,6 @@ namespace Prime31
     {
         // Stand-in only: the answers a test set per product id (absent: unpaid).
         static readonly Dictionary<string, bool> testAnswers = new Dictionary<string, bool>();
-        // Stand-in only: every product id a purchase was asked for, in order.
-        public static readonly List<string> purchaseRequests = new List<string>();
         // Stand-in only: products a restore gives back (a test may add; a paid non-consumable is added).
         public static readonly List<string> restorableProducts = new List<string>();
 
@@ -20,11 +18,10 @@ namespace Prime31
             testAnswers[productId] = didSucceed;
         }
 
-        // Stand-in only: back to no answers, no requests, nothing restorable.
+        // Stand-in only: back to no answers, nothing restorable.
         public static void ResetTestState()
         {
             testAnswers.Clear();
-            purchaseRequests.Clear();
             restorableProducts.Clear();
         }
 
@@ -51,7 +48,6 @@ namespace Prime31
 
         static void Purchase(string productId, bool nonconsumable, Action<bool, string> completionHandler)
         {
-            purchaseRequests.Add(productId);
             bool paid;
             testAnswers.TryGetValue(productId, out paid);
             if (paid && nonconsumable && !restorableProducts.Contains(productId))
@@ -67,12 +63,9 @@ namespace Prime31
 
     public static class GoogleIAB
     {
-        // Stand-in only: the product ids of every inventory query, in order.
-        public static readonly List<string[]> inventoryQueries = new List<string[]>();
-
+        // No store here: a query finds no purchases to report.
         public static void queryInventory(string[] skus)
         {
-            inventoryQueries.Add(skus);
         }
     }
 }
