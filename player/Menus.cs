@@ -116,6 +116,8 @@ public static class Menus
         // the row's own Text is its button label (download / update)
         DownloadPrefab row = Obj("Download" + bundle, parent, true, typeof(Image), typeof(Text), typeof(DownloadPrefab)).GetComponent<DownloadPrefab>();
         row.bundleToLoad = bundle;
+        // the visit button sits beside the row, which hides or moves away once its bundle is cached
+        row.visitButton = Obj("Visit" + bundle, parent, true, typeof(Image), typeof(Text), typeof(Button));
         Fill(row);
     }
 

@@ -144,7 +144,9 @@ public class MenuTests : GameTest
         Host.Wait(4);
         Assert.True(Caching.IsVersionCached(AssetBundleGUI.instance.GetAssetBundleInfoByName("Story5").url, 1));
         Assert.False(Active("DownloadStory5"));
-        Assert.True(Get<DownloadPrefab>("DownloadStory5").visitButton.activeSelf);
+        Assert.True(Active("VisitStory5"));
+        Load("LevelSelect2");
+        Assert.True(Active("VisitStory5") && !Active("DownloadStory5"));
         // The row's repeated Start hides the downloaded row, then reads its label from the hidden row.
         log.RemoveAll(l => l.Contains("at DownloadPrefab.Start()"));
 
