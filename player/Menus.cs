@@ -151,6 +151,9 @@ public static class Menus
         Hide(gui.livesPanel, gui.skipButton, gui.notificationPanel, gui.quitConfirmation, gui.quitConfirmationHeartForever, gui.pausePanel,
             gui.notEnoughLivesPanel, gui.notificationPermissionPanel, gui.endMoreGames, gui.pauseOverlayButton, gui.newLevelComingSoon);
         MoreGamesPanel(gui.endMoreGames);
+        // the lives bar holds the five life icons that UpdateLives shows as it is enabled
+        gui.livesBar.AddComponent<UpdateLives>().lives = Enumerable.Range(1, 5)
+            .Select(i => Obj("Life" + i, gui.livesBar.transform, true, typeof(Image), typeof(Animator))).ToArray();
         UIAssistant ui = m3.GetComponent<UIAssistant>();
         ui.pageHandlers["YouWin"] = gui.ActiveEndScreen_func;
         ui.pageHandlers["YouLose"] = gui.ActivateLoseScreen;
