@@ -239,6 +239,11 @@ public static class Menus
             .Select(n => Label(Obj(n, s.transform, true, typeof(Image), typeof(Text), typeof(Button)), n).GetComponent<Button>()).ToArray();
         // a text box that shows typed Arabic right to left
         Obj("ArabicInput", s.transform, true, typeof(InputField), typeof(Arabic_UGUI_InputField));
+        // the package's third example, hidden until shown (as it wakes it switches to Spanish and fills its name
+        // text), and a text with the global parameters
+        CallbackNotification note = Obj("CallbackNotification", s.transform, false, typeof(CallbackNotification)).GetComponent<CallbackNotification>();
+        note.name = Obj("Name", note.transform, true, typeof(Text)).GetComponent<Text>();
+        Obj("Winner", s.transform, true, typeof(Text), typeof(Localize)).GetComponent<Localize>().mTerm = "Winner";
     }
 
     public static void RateApp()

@@ -83,20 +83,13 @@ public class MenuTests : GameTest
         Assert.Equal("English", LocalizationManager.CurrentLanguage);
         Press<Example_ChangeLanguage>("Language", "SetLanguage_Spanish");
         Assert.Equal("Spanish", LocalizationManager.CurrentLanguage);
-        Assert.Contains("Sam", LocalizationManager.GetTranslation("Winner"));
-        Assert.Contains("5", LocalizationManager.GetTranslation("Winner"));
+        Assert.Equal("The winner is Sam, out of 5 players.", Get<Text>("Language/Winner").text);
 
         Press<Example_ChangeLanguage>("Language", "SetLanguage_French");
-        GameObject label = new GameObject("label");
-        label.AddComponent<Text>();
-        label.AddComponent<Localize>().SetTerm("Color/Intro1");
-        GameObject note = new GameObject("note");
-        note.SetActive(false);
-        CallbackNotification callback = note.AddComponent<CallbackNotification>();
-        callback.name = label.GetComponent<Text>();
-        note.SetActive(true);
+        Assert.Equal("Le gagnant est Sam, parmi 5 joueurs.", Get<Text>("Language/Winner").text);
+        Find("Language/CallbackNotification").SetActive(true);
         Assert.Equal("Spanish", LocalizationManager.CurrentLanguage);
-        Assert.Equal("Este texto cambia con el idioma.", label.GetComponent<Text>().text);
+        Assert.Equal("Este texto cambia con el idioma.", Get<Text>("CallbackNotification/Name").text);
     }
 
     [Fact]
