@@ -131,6 +131,10 @@ public static class Program
                     Console.WriteLine("error: " + PathOf(b) + " has no Button");
                     return;
                 }
+                if (Untappable(b))
+                {
+                    return;
+                }
                 try
                 {
                     b.GetComponent<Button>().onClick.Invoke();
@@ -297,6 +301,11 @@ public static class Program
             return;
         }
         string[] cm = t[m].Split('.');
+        // (a GameObject call is another button's, e.g. one that shows this hidden object)
+        if (cm[0] != "GameObject" && Untappable(go))
+        {
+            return;
+        }
         // a button's persistent call may also target the GameObject itself (GameObject.SetActive true)
         object c = cm[0] == "GameObject" ? go : (object)go.GetComponents<Component>().FirstOrDefault(x => x != null && x.GetType().Name == cm[0]);
         if (c == null)
@@ -365,6 +374,18 @@ public static class Program
         }
         Frames(1);
         Console.WriteLine("called " + cm[0] + "." + cm[1] + (arg == null ? "" : "(" + argText + ")") + " on " + PathOf(go));
+    }
+
+    // a tap on a Button that is not interactable or not active does nothing in the game
+    static bool Untappable(GameObject go)
+    {
+        Button b = go.GetComponent<Button>();
+        if (b == null || (b.interactable && b.isActiveAndEnabled))
+        {
+            return false;
+        }
+        Console.WriteLine("refused: the Button on " + PathOf(go) + " is " + (b.interactable ? "not active" : "not interactable") + "; a tap does nothing");
+        return true;
     }
 
     static void Show(string p)
