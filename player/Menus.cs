@@ -85,6 +85,8 @@ public static class Menus
         // deals 1-6 all year, 7-10 for the event; each has two parts "deal1_N" and "deal2_N"
         deals.allDeals = Enumerable.Range(1, 6).Select(Deal).ToArray();
         deals.eventDeals = Enumerable.Range(7, 4).Select(Deal).ToArray();
+        // the event deals are on while the save's event switch is 1
+        deals.dealEventsOn = GameConstants.isChristmasEventOn == 1;
         Add<ScreenshotNow>("ScreenshotNow");
         Add<LeaderboardManager>("LeaderboardManager");
         AssetBundleGUI gui = Add<AssetBundleGUI>("AssetBundleGUI");

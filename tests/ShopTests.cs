@@ -53,6 +53,19 @@ public class ShopTests : GameTest
         Host.Frame();
         Assert.False(UIManager.instance.dealsButton.activeSelf);
         Assert.Equal("", SpecialDeals.instance.status);
+
+        // a launch with the event on offers the event deals, counted down by their own timer
+        Save(("isChristmasEventOn", 1));
+        Host.Reset(data);
+        Scenes.RegisterAll();
+        Load("MainMenu");
+        Load("Story2");
+        Press<UIManager>("UI", "ShowDeals");
+        Assert.True(Active("SpecialDealsUI/mainPanel/Deal7"));
+        Press<SpecialDealsUI>("SpecialDealsUI", "Exit");
+        Host.Wait(3);
+        Assert.StartsWith("00:23:59:5", UIManager.instance.dealsTimerText.text);
+        Assert.InRange(PlayerPrefs.GetInt("specialtwofoodtimerchristmas"), 86390, 86399);
     }
 
     [Fact]
