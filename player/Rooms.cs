@@ -104,6 +104,11 @@ public static class Rooms
         lamp.dependencyOutlinePos3 = new Vector2(340, 50);
         lamp.image1 = lamp.image2 = lamp.image3 = lamp.optionsImages;
         lamp.pos1 = lamp.pos2 = lamp.pos3 = lamp.positions;
+        if (n == 2)
+        {
+            // room 2's lamp stays hidden until its prerequisite, the chair, is bought
+            lamp.preRequisites = new[] { p[2] };
+        }
         // a rug in the bed's style (SecondarySceneObject), refreshed when the wardrobe is chosen
         GameObject rugSpot = Wire.Obj("RugSpot", p[0].transform.parent.parent, true, typeof(Image));
         SecondarySceneObject rug = Wire.Obj("Rug", rugSpot.transform, true, typeof(Image), typeof(SecondarySceneObject)).GetComponent<SecondarySceneObject>();

@@ -44,6 +44,14 @@ public class RoomTests : GameTest
         Assert.Equal(2, PlayerPrefs.GetInt("Room2_Bed_option"));
         Assert.Equal(1, PlayerPrefs.GetInt("Room2_Wardrobe_canUnlock"));
         Assert.True(Active("WardrobeArea/UnlockButton(Clone)"));
+        // the lamp, eligible too, stays hidden until its prerequisite, the chair, is bought
+        Assert.Equal(1, PlayerPrefs.GetInt("Room2_Lamp_canUnlock"));
+        Assert.False(Get<Image>("LampSpot/Lamp").enabled || Get<Button>("LampSpot/Lamp").interactable);
+        Press<UnlockButton>("ChairArea/UnlockButton(Clone)", "PopInOut");
+        Press<UnlockButton>("ChairArea/UnlockButton(Clone)", "UnlockMyObject");
+        Host.PressMouse(0);
+        Host.Frame();
+        Assert.True(Get<Image>("LampSpot/Lamp").enabled && Get<Button>("LampSpot/Lamp").interactable);
     }
 
     [Fact]
