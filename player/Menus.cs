@@ -141,7 +141,7 @@ public static class Menus
     }
 
     // the match-three scene: gui_script, the framework's assistants (pages wired to the win / lose
-    // handlers), the start button and the three booster buttons
+    // handlers), the start button and the three booster buttons on the "Field" page
     public static void Game()
     {
         GameObject m3 = Obj("MatchThree", null, true, typeof(ProfileAssistant), typeof(LevelAssistant), typeof(SessionAssistant),
@@ -162,12 +162,15 @@ public static class Menus
         // the level the framework plays: the event level or the next match-three level
         LevelAssistant.SelectDesign(GameConstants.isPlayingEventLevel == 1 ? GameConstants.CurrentChristmasLevel : GameConstants.Level);
         Obj("StartLevelButton", gui.transform, true, typeof(Image), typeof(Button), typeof(StartLevelButton));
+        // the page a started level shows (StartSession shows "Field"; the win / lose pages hide it)
+        GameObject field = Obj("Field", gui.transform, false);
+        ui.pages.Add(field);
         foreach (ItemID id in new[] { ItemID.tornado, ItemID.glove, ItemID.firework })
         {
             IBooster booster = Host.AsPrefab(new GameObject(id.ToString(), typeof(IBooster))).GetComponent<IBooster>();
             booster.itemID = id;
             booster.title = id.ToString();
-            BoosterButton b = Fill(Obj("Booster_" + id, gui.transform, true, typeof(Image), typeof(Button), typeof(BoosterButton)).GetComponent<BoosterButton>());
+            BoosterButton b = Fill(Obj("Booster_" + id, field.transform, true, typeof(Image), typeof(Button), typeof(BoosterButton)).GetComponent<BoosterButton>());
             b.SetPrefab(booster);
         }
     }

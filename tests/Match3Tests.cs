@@ -172,19 +172,22 @@ public class Match3Tests : GameTest
     public void BoostersAreBoughtWithGemsAndTooFewOpenTheStore()
     {
         Save(("Gems", 100));
-        StartLevel();
-        Press<BoosterButton>("Game/Booster_glove", "ShowBuyPanel");
-        Assert.Equal("90", Get<BoosterButton>("Game/Booster_glove").buyValue.text);
-        Press<BoosterButton>("Game/Booster_glove", "BuyBooster");
+        PlayFrom("Story2");
+        // the boosters sit on the page a started level shows
+        Assert.False(Active("Field/Booster_glove"));
+        Press<StartLevelButton>("StartLevelButton", "OnClick");
+        Press<BoosterButton>("Field/Booster_glove", "ShowBuyPanel");
+        Assert.Equal("90", Get<BoosterButton>("Field/Booster_glove").buyValue.text);
+        Press<BoosterButton>("Field/Booster_glove", "BuyBooster");
         Assert.Equal(1, CurrentUser.main[ItemID.glove]);
         Assert.Equal(10, GameConstants.Gems);
-        Get<Button>("Game/Booster_glove").onClick.Invoke();
+        Get<Button>("Field/Booster_glove").onClick.Invoke();
         Assert.True(SessionInfo.current.boosterSelected);
 
-        Press<BoosterButton>("Game/Booster_glove", "BuyBooster");
+        Press<BoosterButton>("Field/Booster_glove", "BuyBooster");
         Host.Wait(0.5f);
         Assert.Contains("Store", LoadedScenes());
-        Assert.False(Get<BoosterButton>("Game/Booster_glove").buyPanel.activeSelf);
+        Assert.False(Get<BoosterButton>("Field/Booster_glove").buyPanel.activeSelf);
         Assert.Equal(1, CurrentUser.main[ItemID.glove]);
     }
 

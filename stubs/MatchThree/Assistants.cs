@@ -1,5 +1,5 @@
 // Stand-in for the match-three framework's scene assistants (MonoBehaviourAssistant, UIAssistant,
-// AudioAssistant, LocalizationAssistant, BerryAnalytics, LevelMapDisplayer): pages shown by name,
+// AudioAssistant, LocalizationAssistant, BerryAnalytics, LevelMapDisplayer): page objects shown by name,
 // sounds and analytics recorded, texts from the game's language data; no board is drawn.
 using System;
 using System.Collections.Generic;
@@ -33,10 +33,16 @@ namespace Yurowm.GameCore
         // Stand-in only: what showing a page runs (the scene builder wires the game's handlers,
         // e.g. "YouWin" -> gui_script.ActiveEndScreen_func, "YouLose" -> gui_script.ActivateLoseScreen).
         public Dictionary<string, Action> pageHandlers = new Dictionary<string, Action>();
+        // Stand-in only: the page objects (the scene builder lists them), shown by their names.
+        public List<GameObject> pages = new List<GameObject>();
 
         public void ShowPage(string pageName)
         {
             currentPage = pageName;
+            foreach (GameObject page in pages)
+            {
+                page.SetActive(page.name == pageName);
+            }
             Action handler;
             if (pageHandlers.TryGetValue(pageName, out handler) && handler != null)
             {
@@ -47,6 +53,10 @@ namespace Yurowm.GameCore
         public void HideAll(bool immediate)
         {
             currentPage = null;
+            foreach (GameObject page in pages)
+            {
+                page.SetActive(false);
+            }
         }
     }
 
