@@ -83,7 +83,7 @@ public static class Program
             {
                 break;
             }
-            int urls = Host.openedUrls.Count;
+            int urls = Host.openedUrls.Count, boards = Prime31.PlayGameServices.shownLeaderboards.Count;
             try
             {
                 Run(line);
@@ -95,6 +95,10 @@ public static class Program
             foreach (string url in Host.openedUrls.Skip(urls))
             {
                 Console.WriteLine("opened URL " + url);
+            }
+            foreach (string board in Prime31.PlayGameServices.shownLeaderboards.Skip(boards))
+            {
+                Console.WriteLine(board.Length == 0 ? "shown the leaderboards" : "shown leaderboard " + board);
             }
         }
         PlayerPrefs.Save();
