@@ -305,7 +305,7 @@ public static class Program
             return;
         }
         string[] cm = t[m].Split('.');
-        // (a GameObject call is another button's, e.g. one that shows this hidden object)
+        // a Button on PATH that takes no tap refuses the call; a GameObject call is another button's (e.g. showing PATH)
         if (cm[0] != "GameObject" && Untappable(go))
         {
             return;

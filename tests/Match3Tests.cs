@@ -196,7 +196,7 @@ public class Match3Tests : GameTest
     {
         Save(("Gems", 90), ("lifes", 4));
         StartLevel();
-        // the lives bar: the icons up to the fifth, which alone animates
+        // the lives bar with four lives: all five icons, the fifth alone animating
         Assert.True(Active("livesBar/Life5") && Get<Animator>("livesBar/Life5").enabled && !Get<Animator>("livesBar/Life4").enabled);
         int moves = SessionInfo.current.GetMovesCount();
         Press<gui_script>("Game", "AddMoves", 1);
