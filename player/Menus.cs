@@ -85,6 +85,8 @@ public static class Menus
         // deals 1-6 all year, 7-10 for the event; each has two parts "deal1_N" and "deal2_N"
         deals.allDeals = Enumerable.Range(1, 6).Select(Deal).ToArray();
         deals.eventDeals = Enumerable.Range(7, 4).Select(Deal).ToArray();
+        // the event deals are on while the save's event switch is 1
+        deals.dealEventsOn = GameConstants.isChristmasEventOn == 1;
         Add<ScreenshotNow>("ScreenshotNow");
         Add<LeaderboardManager>("LeaderboardManager");
         AssetBundleGUI gui = Add<AssetBundleGUI>("AssetBundleGUI");
@@ -116,6 +118,8 @@ public static class Menus
         // the row's own Text is its button label (download / update)
         DownloadPrefab row = Obj("Download" + bundle, parent, true, typeof(Image), typeof(Text), typeof(DownloadPrefab)).GetComponent<DownloadPrefab>();
         row.bundleToLoad = bundle;
+        // the visit button sits beside the row, which hides or moves away once its bundle is cached
+        row.visitButton = Obj("Visit" + bundle, parent, true, typeof(Image), typeof(Text), typeof(Button));
         Fill(row);
     }
 
@@ -137,7 +141,7 @@ public static class Menus
     }
 
     // the match-three scene: gui_script, the framework's assistants (pages wired to the win / lose
-    // handlers), the start button and the three booster buttons
+    // handlers), the start button and the three booster buttons on the "Field" page
     public static void Game()
     {
         GameObject m3 = Obj("MatchThree", null, true, typeof(ProfileAssistant), typeof(LevelAssistant), typeof(SessionAssistant),
@@ -149,18 +153,24 @@ public static class Menus
         Hide(gui.livesPanel, gui.skipButton, gui.notificationPanel, gui.quitConfirmation, gui.quitConfirmationHeartForever, gui.pausePanel,
             gui.notEnoughLivesPanel, gui.notificationPermissionPanel, gui.endMoreGames, gui.pauseOverlayButton, gui.newLevelComingSoon);
         MoreGamesPanel(gui.endMoreGames);
+        // the lives bar holds the five life icons that UpdateLives shows as it is enabled
+        gui.livesBar.AddComponent<UpdateLives>().lives = Enumerable.Range(1, 5)
+            .Select(i => Obj("Life" + i, gui.livesBar.transform, true, typeof(Image), typeof(Animator))).ToArray();
         UIAssistant ui = m3.GetComponent<UIAssistant>();
         ui.pageHandlers["YouWin"] = gui.ActiveEndScreen_func;
         ui.pageHandlers["YouLose"] = gui.ActivateLoseScreen;
         // the level the framework plays: the event level or the next match-three level
         LevelAssistant.SelectDesign(GameConstants.isPlayingEventLevel == 1 ? GameConstants.CurrentChristmasLevel : GameConstants.Level);
         Obj("StartLevelButton", gui.transform, true, typeof(Image), typeof(Button), typeof(StartLevelButton));
+        // the page a started level shows (StartSession shows "Field"; the win / lose pages hide it)
+        GameObject field = Obj("Field", gui.transform, false);
+        ui.pages.Add(field);
         foreach (ItemID id in new[] { ItemID.tornado, ItemID.glove, ItemID.firework })
         {
             IBooster booster = Host.AsPrefab(new GameObject(id.ToString(), typeof(IBooster))).GetComponent<IBooster>();
             booster.itemID = id;
             booster.title = id.ToString();
-            BoosterButton b = Fill(Obj("Booster_" + id, gui.transform, true, typeof(Image), typeof(Button), typeof(BoosterButton)).GetComponent<BoosterButton>());
+            BoosterButton b = Fill(Obj("Booster_" + id, field.transform, true, typeof(Image), typeof(Button), typeof(BoosterButton)).GetComponent<BoosterButton>());
             b.SetPrefab(booster);
         }
     }
@@ -234,6 +244,11 @@ public static class Menus
             .Select(n => Label(Obj(n, s.transform, true, typeof(Image), typeof(Text), typeof(Button)), n).GetComponent<Button>()).ToArray();
         // a text box that shows typed Arabic right to left
         Obj("ArabicInput", s.transform, true, typeof(InputField), typeof(Arabic_UGUI_InputField));
+        // the package's third example, hidden until shown (as it wakes it switches to Spanish and fills its name
+        // text), and a text with the global parameters
+        CallbackNotification note = Obj("CallbackNotification", s.transform, false, typeof(CallbackNotification)).GetComponent<CallbackNotification>();
+        note.name = Obj("Name", note.transform, true, typeof(Text)).GetComponent<Text>();
+        Obj("Winner", s.transform, true, typeof(Text), typeof(Localize)).GetComponent<Localize>().mTerm = "Winner";
     }
 
     public static void RateApp()

@@ -84,7 +84,7 @@ public static class Program
             {
                 break;
             }
-            int urls = Host.openedUrls.Count;
+            int urls = Host.openedUrls.Count, boards = Prime31.PlayGameServices.shownLeaderboards.Count;
             try
             {
                 Run(line);
@@ -96,6 +96,10 @@ public static class Program
             foreach (string url in Host.openedUrls.Skip(urls))
             {
                 Console.WriteLine("opened URL " + url);
+            }
+            foreach (string board in Prime31.PlayGameServices.shownLeaderboards.Skip(boards))
+            {
+                Console.WriteLine(board.Length == 0 ? "shown the leaderboards" : "shown leaderboard " + board);
             }
         }
         PlayerPrefs.Save();
@@ -130,6 +134,10 @@ public static class Program
                 if (b.GetComponent<Button>() == null)
                 {
                     Console.WriteLine("error: " + PathOf(b) + " has no Button");
+                    return;
+                }
+                if (Untappable(b))
+                {
                     return;
                 }
                 try
@@ -315,6 +323,11 @@ public static class Program
             return;
         }
         string[] cm = t[m].Split('.');
+        // a Button on PATH that takes no tap refuses the call; a GameObject call is another button's (e.g. showing PATH)
+        if (cm[0] != "GameObject" && Untappable(go))
+        {
+            return;
+        }
         // a button's persistent call may also target the GameObject itself (GameObject.SetActive true)
         object c = cm[0] == "GameObject" ? go : (object)go.GetComponents<Component>().FirstOrDefault(x => x != null && x.GetType().Name == cm[0]);
         if (c == null)
@@ -383,6 +396,18 @@ public static class Program
         }
         Frames(1);
         Console.WriteLine("called " + cm[0] + "." + cm[1] + (arg == null ? "" : "(" + argText + ")") + " on " + PathOf(go));
+    }
+
+    // a tap on a Button that is not interactable or not active does nothing in the game
+    static bool Untappable(GameObject go)
+    {
+        Button b = go.GetComponent<Button>();
+        if (b == null || (b.interactable && b.enabled && go.activeInHierarchy))
+        {
+            return false;
+        }
+        Console.WriteLine("refused: the Button on " + PathOf(go) + " is " + (b.interactable ? "not active" : "not interactable") + "; a tap does nothing");
+        return true;
     }
 
     static void Show(string p)
