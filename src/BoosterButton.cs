@@ -33,7 +33,6 @@ public class BoosterButton : MonoBehaviour {
 	void Awake() {
 		button = GetComponent<Button>();
 		button.onClick.AddListener(OnClick);
-		ItemCounter.refresh += Refresh;
 		buyPanel.SetActive(false);
 		transform.localScale = Vector2.one * 0.7f;
 	}
@@ -43,6 +42,7 @@ public class BoosterButton : MonoBehaviour {
 	}
 
 	void OnEnable() {
+		ItemCounter.refresh += Refresh;
 		Refresh();
 	}
 

@@ -205,14 +205,15 @@ public class CountDownTimer1 : MonoBehaviour
     }
 
     /// <summary>
-    /// Ticks one second, saves the remaining value, then restarts itself; StopCoroutine by name
-    /// elsewhere is what ends the chain.
+    /// Ticks one second, saves the remaining value with its time stamp, then restarts itself;
+    /// StopCoroutine by name elsewhere is what ends the chain.
     /// </summary>
     IEnumerator StartCounter()
     {
         yield return new WaitForSeconds(1);
         counterValue--;
         PlayerPrefs.SetInt("lifestimerbuffer", counterValue);
+        PlayerPrefs.SetString("sysStringlifesbuffer", System.DateTime.Now.ToBinary().ToString());
         StartCoroutine("StartCounter");
     }
 

@@ -157,6 +157,7 @@ public class CountDownTimer2 : MonoBehaviour
         // resetting views.
         PlayerPrefs.SetInt("watchadtimerbufferonly", 1);
         PlayerPrefs.SetInt("watchadtimerbuffer", counterValue);
+        PlayerPrefs.SetString("sysStringwatchadbuffer", System.DateTime.Now.ToBinary().ToString());
         StartCoroutine("StartCounter");
     }
 

@@ -131,6 +131,7 @@ public class CountDownTimerRoom3 : MonoBehaviour
         yield return new WaitForSeconds(1);
         counterValue--;
         PlayerPrefs.SetInt("specialtwofoodtimer", counterValue);
+        PlayerPrefs.SetString("sysStringspecialtwofood", System.DateTime.Now.ToBinary().ToString());
         StartCoroutine("StartCounter");
     }
 

@@ -145,6 +145,7 @@ public class CountDownTimerRoom4 : MonoBehaviour
         yield return new WaitForSeconds(1);
         counterValue--;
         PlayerPrefs.SetInt("specialtwofoodtimerchristmas", counterValue);
+        PlayerPrefs.SetString("sysStringspecialtwofoodchristmas", System.DateTime.Now.ToBinary().ToString());
         StartCoroutine("StartCounter");
     }
 

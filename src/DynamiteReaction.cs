@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.Events;
 using Yurowm.GameCore;
 
 public class DynamiteReaction : Reaction
@@ -35,14 +36,17 @@ public class DynamiteReaction : Reaction
             k.Explosion();
         Debug.Log("Should show level fail 5");
         // Failing waits for the next switch to Wait mode, so the explosions and the falling pieces
-        // play out before the level ends.
-        Project.onPlayingModeChanged.AddListener(x =>
+        // play out before the level ends; the listener then removes itself.
+        UnityAction<PlayingMode> fail = null;
+        fail = x =>
         {
             if (x == PlayingMode.Wait)
             {
+                Project.onPlayingModeChanged.RemoveListener(fail);
                 SessionInfo.current.rule.FailMild();
             }
-        });
+        };
+        Project.onPlayingModeChanged.AddListener(fail);
         Debug.Log("Should show level fail 6");
 
 

@@ -94,18 +94,18 @@ public class EventRewardSystem : MonoBehaviour {
     }
 
     /// <summary>
-    /// A checkpoint pops when the last completed level is the one right after it. Its claim button
-    /// is enabled and the panel is shown.
+    /// A checkpoint not yet collected pops when the last completed level is the one right after
+    /// it. Its claim button is enabled, the panel is shown and its reward is collected.
     /// </summary>
     public void PopLastCompletedLevel() {
         rewardAvailable = false;
         for (int i = 0; i < checkpointLevelNums.Length; i++) {
-            if (lastCompletedLevel == (checkpointLevelNums[i] + 1)) {          
+            if (lastCompletedLevel == (checkpointLevelNums[i] + 1) && !isRewardCollected(checkpointLevelNums[i])) {          
                 rewardAvailable = true;
                 mainPanel.SetActive(true);
                 checkPops[i].GetComponentInChildren<Button>().interactable = true;
                 checkPops[i].gameObject.SetActive(true);                
-                CollectReward(i);
+                CollectReward(checkpointLevelNums[i]);
             }
         }
     }

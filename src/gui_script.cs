@@ -291,7 +291,8 @@ public class gui_script : MonoBehaviour
 	public void ShowQuitConfirmation()
 	{
 		pausePanel.SetActive(false);
-		// A HeartForeverPurchased value of 1 selects the alternate panel. NoOnQuit closes both.
+		// A HeartForeverPurchased value of 1 selects the alternate panel. NoOnQuit and YesOnQuit close
+		// both.
 		if (GameConstants.HeartForeverPurchased == 1) {
 			quitConfirmationHeartForever.SetActive(true);
 		} else {
@@ -318,6 +319,7 @@ public class gui_script : MonoBehaviour
 		pausePanel.transform.localScale = Vector2.zero;
 		pauseLayout.localScale = Vector2.one;
 		quitConfirmation.SetActive(false);
+		quitConfirmationHeartForever.SetActive(false);
 	}
 	//------------------------------------------------------------------------------
 	public void NoOnQuit()

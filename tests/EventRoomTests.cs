@@ -38,6 +38,19 @@ public class EventRoomTests : GameTest
     }
 
     [Fact]
+    public void ACheckpointPassedWithoutAVisitIsPaidOnceWhenItPops()
+    {
+        Save(("CurrentChristmasLevel", 551));
+        Load("Event01");
+        Assert.Equal(0, GameConstants.Gems);
+        Press<EventRewardSystem>("EventRewardSystem", "PopLastCompletedLevel");
+        Assert.Equal(10, GameConstants.Gems);
+        Assert.Equal(1, PlayerPrefs.GetInt("CollectedEventReward549"));
+        Press<EventRewardSystem>("EventRewardSystem", "PopLastCompletedLevel");
+        Assert.Equal(10, GameConstants.Gems);
+    }
+
+    [Fact]
     public void TooFewSnowflakesLeaveTheBedLockedWithTheSnowNotice()
     {
         Save(("ChristmasCoins", 10));

@@ -181,7 +181,11 @@ public class Match3Tests : GameTest
     {
         Save(("HeartForeverPurchased", 1), ("lifes", 1));
         StartLevel();
-        SessionInfo.current.rule.Fail();
+        // quitting fails the level through the hearts-forever confirmation, which then closes
+        Press<gui_script>("Game", "ShowQuitConfirmation");
+        Assert.True(Active("Game/quitConfirmationHeartForever"));
+        Press<gui_script>("Game", "YesOnQuit");
+        Assert.False(Active("Game/quitConfirmationHeartForever"));
         Assert.Equal("YouLose", UIAssistant.main.currentPage);
         Assert.Equal(1, GameConstants.lifes);
         Assert.True(Active("Game/loseRestartButton"));
@@ -205,6 +209,15 @@ public class Match3Tests : GameTest
         Host.Frame();
         Assert.Equal("Failed", SessionInfo.current.outcome);
         Assert.Equal("YouLose", UIAssistant.main.currentPage);
+
+        // the explosion's fail is spent: a plain move in the restarted level fails nothing
+        Press<gui_script>("Game", "RestartLevel");
+        Host.Frames(10);
+        Press<StartLevelButton>("StartLevelButton", "OnClick");
+        Host.PressKey(KeyCode.Alpha3);
+        Host.Frames(2);
+        Assert.Null(SessionInfo.current.outcome);
+        Assert.Equal(4, GameConstants.lifes);
     }
 
     [Fact]
@@ -215,10 +228,14 @@ public class Match3Tests : GameTest
         // the boosters sit on the page a started level shows
         Assert.False(Active("Field/Booster_glove"));
         Press<StartLevelButton>("StartLevelButton", "OnClick");
+        // the page hidden and shown again: the counter still follows a purchase
+        Find("Field").SetActive(false);
+        Find("Field").SetActive(true);
         Press<BoosterButton>("Field/Booster_glove", "ShowBuyPanel");
         Assert.Equal("90", Get<BoosterButton>("Field/Booster_glove").buyValue.text);
         Press<BoosterButton>("Field/Booster_glove", "BuyBooster");
         Assert.Equal(1, CurrentUser.main[ItemID.glove]);
+        Assert.Equal("1", Get<Text>("Field/Booster_glove/counter").text);
         Assert.Equal(10, GameConstants.Gems);
         Get<Button>("Field/Booster_glove").onClick.Invoke();
         Assert.True(SessionInfo.current.boosterSelected);

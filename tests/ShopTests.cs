@@ -98,6 +98,35 @@ public class ShopTests : GameTest
     }
 
     [Fact]
+    public void FocusRegainedWithoutAPauseTakesNoRunningTimeOffAnyTimer()
+    {
+        // a launch with every countdown running: a life to come, ads held back, the deal timers
+        (string counter, string stamp, int value)[] timers =
+        {
+            ("lifestimerbuffer", "sysStringlifesbuffer", 1800), ("watchadtimerbuffer", "sysStringwatchadbuffer", 10800),
+            ("specialfoodtimer", "sysStringSpecialfood", 86400), ("specialtwofoodtimer", "sysStringspecialtwofood", 86400),
+            ("specialtwofoodtimerchristmas", "sysStringspecialtwofoodchristmas", 86400),
+        };
+        Save(timers.Select(t => (t.counter, t.value)).Concat(new[] { ("lifes", 3), ("AdsRemainingToShow", 3),
+            ("specialdealoffercloseonce", 1), ("specialdealoffercloseoncechristmas", 1) }).ToArray());
+        Host.Reset(data);
+        Scenes.RegisterAll();
+        Load("MainMenu");
+        // ten minutes of play since the last stamp, then an overlay takes the focus and gives it back
+        foreach (var t in timers)
+        {
+            MoveStampBack(t.stamp, 600);
+        }
+        Host.Wait(3);
+        Host.Focus(true);
+        Host.Frame();
+        foreach (var t in timers)
+        {
+            Assert.InRange(PlayerPrefs.GetInt(t.counter), t.value - 10, t.value);
+        }
+    }
+
+    [Fact]
     public void APaidGemPackCreditsItsGemsAndTurnsAdsOff()
     {
         Save(("Gems", 50));
