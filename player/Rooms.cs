@@ -79,9 +79,9 @@ public static class Rooms
         string prefix = header.Replace(" ", "");
         E[] speaker = Speakers[ch == 100 ? 0 : ch];
         SceneObject[] p = new SceneObject[4];
-        // Start runs in build order: the lamp's before the chair's (whose style places the lamp), the
-        // bed's before the wardrobe's (which refreshes the rug that takes the bed's style)
-        foreach (int i in new[] { 3, 0, 1, 2 })
+        // Start runs in build order: the bed's before the wardrobe's (which refreshes the rug that takes
+        // the bed's style), the chair's before the lamp's (the chair's Start places the lamp)
+        for (int i = 0; i < 4; i++)
         {
             p[i] = Piece(room, prefix, Names[i], 100 * (i + 1) + 10 * n, speaker[0], sprites);
         }

@@ -153,6 +153,23 @@ public class Scene18Flow : MonoBehaviour
         {
             crappyTable.SetActive(false);
         }
+        if (chair.enabled)
+        {
+            crappyChair.SetActive(false);
+        }
+        if (ceilingLights.enabled)
+        {
+            crappyCeilingLights.SetActive(false);
+        }
+        if (carpet.enabled)
+        {
+            crappyCarpet.SetActive(false);
+        }
+        if (railing.enabled)
+        {
+            crappyRailing.SetActive(false);
+            crappyRailingSecondary.SetActive(false);
+        }
     }
 
     public void ShowBottomUI()

@@ -400,8 +400,8 @@ public class Scene1Flow : MonoBehaviour {
             demolishedWall.SetActive(false);
             Invoke("PlayLetterSound", 2f);
             Invoke("ShowMsg2", 7f);
-            // Only the first tutorial label is refreshed here.
             coinsTutorialText1.text = GameConstants.Coins.ToString();
+            coinsTutorialText2.text = GameConstants.Coins.ToString();
         }
         else
         {

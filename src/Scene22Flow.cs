@@ -132,6 +132,15 @@ public class Scene22Flow : MonoBehaviour
         {
             crappyCeilingLights.SetActive(false);
         }
+        if (carpet.enabled)
+        {
+            crappyCarpet.SetActive(false);
+        }
+        if (railing.enabled)
+        {
+            crappyRailing.SetActive(false);
+            crappyRailingSecondary.SetActive(false);
+        }
     }
 
     public void ShowBottomUI()

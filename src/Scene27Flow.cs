@@ -105,8 +105,8 @@ public class Scene27Flow : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Checked every frame; this room also retires the ceiling lights once their new image is
-	/// enabled.
+	/// Checked every frame; this room also retires the ceiling lights, the carpet and both railing
+	/// pieces once their new image is enabled.
 	/// </summary>
 	void Update()
 	{
@@ -121,6 +121,13 @@ public class Scene27Flow : MonoBehaviour
 		}
 		if (ceilingLights.enabled) {
 			crappyCeilingLights.SetActive (false);
+		}
+		if (carpet.enabled) {
+			crappyCarpet.SetActive (false);
+		}
+		if (railing.enabled) {
+			crappyRailing.SetActive (false);
+			crappyRailingSecondary.SetActive (false);
 		}
 	}
 

@@ -98,7 +98,7 @@ public class Scene7Flow : MonoBehaviour {
 		if (object1Clean.isUnlocked == 1) {
 			object1Crappy.SetActive (false);
 		}
-		else if (pianoClean.isEligibleToUnlock == 1 && pianoCleanImage.enabled)
+		if (pianoClean.isEligibleToUnlock == 1 && pianoCleanImage.enabled)
 		{
 			pianoCrappy.SetActive (false);
 		}

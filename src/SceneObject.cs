@@ -118,8 +118,8 @@ public class SceneObject : MonoBehaviour
     /// </summary>
     public string[] optionsImages;
     /// <summary>
-    /// -1 until Start copies the saved style for an unlocked piece; UpdatePosByDependency on other
-    /// pieces reads this value, not the saved one.
+    /// -1 until Start (or an earlier UpdatePosByDependency) copies the saved style for an unlocked
+    /// piece; UpdatePosByDependency on other pieces reads this value, not the saved one.
     /// </summary>
     [HideInInspector]
     public int tempSelectedOption = -1;
@@ -404,7 +404,10 @@ public class SceneObject : MonoBehaviour
         {
             if(preRequisites[0].isUnlocked==0)
             {
-                unlockButton.SetActive(false);
+                if(unlockButton!=null)
+                {
+                    unlockButton.SetActive(false);
+                }
                 myImage.enabled=false;
                 if(GetComponent<Button>()!=null)
                 {
@@ -611,8 +614,8 @@ public class SceneObject : MonoBehaviour
 
     /// <summary>
     /// Event coins are spent instead of normal coins whenever an EventRewardSystem instance exists.
-    /// The flag is saved and the counter raised before the coins are taken; then the piece is
-    /// selected and style 0 is saved and applied.
+    /// The flag is saved and the counter raised (not for a dontCountObj piece) before the coins are
+    /// taken; then the piece is selected and style 0 is saved and applied.
     /// </summary>
     public void UnlockThisObject()
     {
@@ -632,7 +635,10 @@ public class SceneObject : MonoBehaviour
                 
                 isUnlocked=1;
                 
-                GameManager.instance.totalUnlockedObjects+=1;
+                if(!dontCountObj)
+                {
+                    GameManager.instance.totalUnlockedObjects+=1;
+                }
 
                 UIManager.instance.UpdateObjectsLeftToUnlock(GameManager.instance.totalUnlockedObjects);
 
@@ -686,7 +692,10 @@ public class SceneObject : MonoBehaviour
                 
                 isUnlocked=1;
                 
-                GameManager.instance.totalUnlockedObjects+=1;
+                if(!dontCountObj)
+                {
+                    GameManager.instance.totalUnlockedObjects+=1;
+                }
 
                 UIManager.instance.UpdateObjectsLeftToUnlock(GameManager.instance.totalUnlockedObjects);
 
@@ -786,7 +795,11 @@ public class SceneObject : MonoBehaviour
         else
         {
             // Here the arrays are indexed by this piece's own tempSelectedOption. For a piece
-            // whose Start has not yet run this is still -1.
+            // whose Start has not yet run it is still -1, so the saved style is copied first.
+            if(tempSelectedOption==-1)
+            {
+                tempSelectedOption=optionsSelected;
+            }
             if(temp.tempSelectedOption==0)
             {
                 if(ImagesLibrary.instance==null)

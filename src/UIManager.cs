@@ -833,6 +833,7 @@ public class UIManager : MonoBehaviour
         AaronSad.SetActive(false);
         KimNamePlate.SetActive(false);
         AaronNamePlate.SetActive(false);
+        ClementineNamePlate.SetActive(false);
 
         ClementineNervous.SetActive(false);
         ClementineHappy.SetActive(false);
@@ -844,6 +845,10 @@ public class UIManager : MonoBehaviour
         if (expression == SceneObject.CharExpressions.KimAnnoyed || expression == SceneObject.CharExpressions.KimHappy || expression == SceneObject.CharExpressions.KimRegular || expression == SceneObject.CharExpressions.KimSad)
         {
             KimNamePlate.SetActive(true);
+        }
+        else if (expression == SceneObject.CharExpressions.ClementineNervous)
+        {
+            ClementineNamePlate.SetActive(true);
         }
         else
         {
@@ -884,7 +889,7 @@ public class UIManager : MonoBehaviour
         }
         else if (expression == SceneObject.CharExpressions.ClementineNervous)
         {
-            AaronSad.SetActive(true);
+            ClementineNervous.SetActive(true);
         }
         else
         {
@@ -2498,9 +2503,16 @@ public class UIManager : MonoBehaviour
     {
         string path = Application.persistentDataPath + "/screenshot.png";
         byte[] bytes = File.ReadAllBytes(path);
+        // The previous preview's sprite and texture are released before the next is made.
+        if (screenshot != null)
+        {
+            Destroy(screenshotImage.sprite);
+            Destroy(screenshot);
+        }
         // The starting size is replaced by LoadImage, which resizes the texture to the PNG's own
         // dimensions.
         Texture2D tex = new Texture2D(Screen.width, Screen.height);
+        screenshot = tex;
         tex.LoadImage(bytes);
         // The sprite rect uses the loaded texture size and a centred pivot, so the preview matches
         // the captured image exactly.

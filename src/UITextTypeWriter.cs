@@ -135,6 +135,7 @@ public class UITextTypeWriter : MonoBehaviour
 
     public void ForceSkip()
     {
+        StopCoroutine("PlayText");
         txt = this.GetComponent<Text>();
         txt.text = story;
         finishedTyping = true;

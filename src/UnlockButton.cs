@@ -27,7 +27,7 @@ public class UnlockButton : MonoBehaviour
 
         Image me = GetComponent<Image>();
 
-        if (GameConstants.Coins < myObject.costToUnlock)
+        if (myObject != null && GameConstants.Coins < myObject.costToUnlock)
             me.color = notUnlockable;
         else
             me.color = unlockable;
@@ -42,8 +42,9 @@ public class UnlockButton : MonoBehaviour
 
         print("room --------------------------------- " + DontDestroy.instance.GetCurrentRoom() + "/" + displayName);
 
-        // The translation key is "<current room>/<object displayName>".
-        string translation = DontDestroy.instance.Translate(DontDestroy.instance.GetCurrentRoom() + "/" + myObject.displayName);
+        // The translation key is "<current room>/<object displayName>"; with no object the label
+        // keeps its text.
+        string translation = myObject != null ? DontDestroy.instance.Translate(DontDestroy.instance.GetCurrentRoom() + "/" + myObject.displayName) : displayName.text;
 
         displayName.text = translation;
 
@@ -84,7 +85,7 @@ public class UnlockButton : MonoBehaviour
             UnlockButton[] unlockButtons = FindObjectsOfType<UnlockButton>();
             for (int i = 0; i < unlockButtons.Length; i++)
             {
-                if (unlockButtons[i] != this)
+                if (unlockButtons[i] != this && unlockButtons[i].isButtonOut)
                 {
                     // Setting the flag first sends the other button into its close branch, so the
                     // calls cannot bounce back and reopen anything.
@@ -99,7 +100,7 @@ public class UnlockButton : MonoBehaviour
             isButtonOut = false;
 
             // The same sound plays on close, so opening one button plays it once more for each
-            // other button.
+            // other open button.
             AudioManager.instance.PlayOneShot(AudioManager.AllSounds.BUYFURNITURE);
         }
     }

@@ -46,4 +46,16 @@ public class FlowTests : GameTest
         Assert.False(Active("GameManager/story1"));
         Assert.False(Active("bedPurchaseButton"));
     }
+
+    [Theory]
+    [InlineData(18)]
+    [InlineData(27)]
+    public void EachShabbyPieceGoesWhileItsReplacementShows(int room)
+    {
+        Load("Story" + room);
+        foreach (string piece in new[] { "Window", "Table", "Chair", "CeilingLights", "Carpet", "Railing", "RailingSecondary" })
+        {
+            Assert.False(Active("GameManager/crappy" + piece), "crappy" + piece);
+        }
+    }
 }

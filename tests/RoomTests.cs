@@ -76,6 +76,32 @@ public class RoomTests : GameTest
     }
 
     [Fact]
+    public void ChapterTwosStoryShowsNervousClementineWithHerNamePlate()
+    {
+        Save(("Coins", 2000), ("hideStory1Room5", 1));
+        Load("Story5");
+        Get<SceneObject>("Bed").charExpression = SceneObject.CharExpressions.ClementineNervous;
+        Press<Scene5Flow>("GameManager", "BedPurchased");
+        Press<UIManager>("UI", "ConfirmApplyOption");
+        Assert.True(Active("UI/ClementineNervous") && Active("UI/ClementineNamePlate"));
+        Assert.False(Active("UI/AaronSad") || Active("UI/AaronNamePlate"));
+    }
+
+    [Fact]
+    public void ABoughtLampTakesTheChairsStyleAndHidesWhileTheChairIsLocked()
+    {
+        // the chair's Start refreshes the bought lamp before the lamp's own Start has run
+        Save(("hideStory1Room2", 1), ("Room2_Chair", 1), ("Room2_Chair_option", 1), ("Room2_Lamp", 1), ("Room2_Lamp_option", 2));
+        Load("Story2");
+        Assert.Equal("Room2_Lamp_3", Get<Image>("Lamp").sprite.name);
+        Assert.True(Get<Image>("Lamp").enabled);
+
+        Save(("Room2_Chair", 0));
+        Load("Story2");
+        Assert.False(Get<Image>("Lamp").enabled || Get<Button>("Lamp").interactable);
+    }
+
+    [Fact]
     public void TheFirstRoomTutorialCleansBuysTheLetterDemolishesTheWallAndOffersTheCouch()
     {
         Save(("Coins", 2000));
@@ -193,6 +219,8 @@ public class RoomTests : GameTest
 
         Load("Story2");
         Host.Invoke(Get<UITextTypeWriter>("story1/Text"), "ForceSkip");
+        Assert.Equal(Story2, Text("story1/Text"));
+        Host.Wait(1);
         Assert.Equal(Story2, Text("story1/Text"));
 
         GameConstants.Language = "Arabic";
