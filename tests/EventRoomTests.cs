@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 14's event room: snowflake purchases, checkpoint rewards, the balance shown.</summary>
+/// <summary>The event room: snowflake purchases, checkpoint rewards, the balance shown.</summary>
 public class EventRoomTests : GameTest
 {
     [Fact]

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 14: the Christmas event, from the main menu to an event level won.</summary>
+/// <summary>The Christmas event, from the main menu to an event level won.</summary>
 public class EventTests : GameTest
 {
     void OpenEvent()

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 using Yurowm.GameCore;
 
-/// <summary>Jobs 7, 8, 18: a match-three level, lives, the tester tools.</summary>
+/// <summary>A match-three level, lives, the tester tools.</summary>
 public class Match3Tests : GameTest
 {
     // the room's play button: Loading is added, then Game replaces everything
