@@ -80,7 +80,7 @@ public class CountDownTimer1 : MonoBehaviour
         }
         else
         {
-            TimeSpan span = TimeSpan.FromSeconds((double)(counterValue));
+            TimeSpan span = TimeSpan.FromSeconds(counterValue);
 
             // Only minutes and seconds are shown, which covers the 1800-second range; e.g. 1745
             // seconds shows "29 : 05".
@@ -152,7 +152,7 @@ public class CountDownTimer1 : MonoBehaviour
         }
         else
         {
-            TimeSpan span = TimeSpan.FromSeconds((double)(counterValue));
+            TimeSpan span = TimeSpan.FromSeconds(counterValue);
 
             string result = string.Format("{0:D2} : {1:D2}",
                                           span.Minutes,

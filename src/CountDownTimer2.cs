@@ -68,7 +68,7 @@ public class CountDownTimer2 : MonoBehaviour
         }
         else
         {
-            TimeSpan span = TimeSpan.FromSeconds((double)(counterValue));
+            TimeSpan span = TimeSpan.FromSeconds(counterValue);
 
             // Shows hours, minutes and seconds; e.g. 3725 seconds shows "01 H : 02 M : 05 S".
             string result = string.Format("{0:D2} H : {1:D2} M : {2:D2} S",
@@ -111,7 +111,7 @@ public class CountDownTimer2 : MonoBehaviour
         }
         else
         {
-            TimeSpan span = TimeSpan.FromSeconds((double)(counterValue));
+            TimeSpan span = TimeSpan.FromSeconds(counterValue);
 
             string result = string.Format("{0:D2} H : {1:D2} M : {2:D2} S",
                                           span.Hours,

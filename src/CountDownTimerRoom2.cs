@@ -87,7 +87,7 @@ public class CountDownTimerRoom2 : MonoBehaviour
                 }
                 else
                 {
-                    TimeSpan span = TimeSpan.FromSeconds((double)(counterValue));
+                    TimeSpan span = TimeSpan.FromSeconds(counterValue);
 
                     // Formatted as days:hours:minutes:seconds; e.g. 90061 seconds shows
                     // "01:01:01:01".
@@ -152,7 +152,7 @@ public class CountDownTimerRoom2 : MonoBehaviour
                 }
                 else
                 {
-                    TimeSpan span = TimeSpan.FromSeconds((double)(counterValue));
+                    TimeSpan span = TimeSpan.FromSeconds(counterValue);
 
                     string result = string.Format("{0:D2}:{1:D2}:{2:D2}:{3:D2}",
                         span.Days,

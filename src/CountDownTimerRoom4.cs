@@ -98,7 +98,7 @@ public class CountDownTimerRoom4 : MonoBehaviour
                 }
                 else
                 {
-                    TimeSpan span = TimeSpan.FromSeconds((double)(counterValue));
+                    TimeSpan span = TimeSpan.FromSeconds(counterValue);
 
                     string result = string.Format("{0:D2}:{1:D2}:{2:D2}:{3:D2}",
                         span.Days,
