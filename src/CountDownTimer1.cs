@@ -230,18 +230,18 @@ public class CountDownTimer1 : MonoBehaviour
     {
 
         currentDate = System.DateTime.Now;
-        long defaultValue = System.Convert.ToInt64(PlayerPrefs.GetString("sysStringlifesbuffer"));
+        long savedStamp = System.Convert.ToInt64(PlayerPrefs.GetString("sysStringlifesbuffer"));
 
-        oldDate = System.DateTime.FromBinary(defaultValue);
+        oldDate = System.DateTime.FromBinary(savedStamp);
 
         // Elapsed seconds since the stamp; each full 1800 seconds is one life. E.g. 4000 seconds
         // gives 2 lives and 400 seconds left over.
-        int tempvalue = (int)(currentDate - oldDate).TotalSeconds;
-        int minus = tempvalue / 1800;
-        if (minus > 0)
+        int elapsedSeconds = (int)(currentDate - oldDate).TotalSeconds;
+        int wholePeriods = elapsedSeconds / 1800;
+        if (wholePeriods > 0)
         {
             // Five or more whole periods always refill to the cap, whatever the current count.
-            if (minus >= 5)
+            if (wholePeriods >= 5)
             {
                 GameConstants.lifes = 5;
                 PlayerPrefs.SetInt("lifestimerbuffer", 0);
@@ -252,7 +252,7 @@ public class CountDownTimer1 : MonoBehaviour
             {
                 if (GameConstants.lifes < 5)
                 {
-                    GameConstants.lifes = GameConstants.lifes + minus;
+                    GameConstants.lifes = GameConstants.lifes + wholePeriods;
                     if (GameConstants.lifes >= 5)
                     {
                         GameConstants.lifes = 5;
@@ -272,7 +272,7 @@ public class CountDownTimer1 : MonoBehaviour
         }
         // Leftover seconds after whole periods are taken off the saved countdown; e.g. 300 saved
         // minus 400 leftover gives -100.
-        counterValue = tempvalue - (minus * (1800));
+        counterValue = elapsedSeconds - (wholePeriods * (1800));
         counterValue = PlayerPrefs.GetInt("lifestimerbuffer") - counterValue;
         if (counterValue < 0)
         {
@@ -283,7 +283,7 @@ public class CountDownTimer1 : MonoBehaviour
         PlayerPrefs.SetInt("lifestimerbuffer", counterValue);
         if (GameConstants.lifes >= 5)
             remainingCounterValue = 0;
-        minus = 0;
+        wholePeriods = 0;
         // Re-stamps now so the same elapsed time is not counted twice on the next focus.
         PlayerPrefs.SetString("sysStringlifesbuffer", System.DateTime.Now.ToBinary().ToString());
     }
