@@ -22,10 +22,10 @@ public class StartLevelButton : MonoBehaviour
 		print("sending facebook start event");
 
 
-		Dictionary<string, object> g = new Dictionary<string, object>();
+		Dictionary<string, object> parameters = new Dictionary<string, object>();
 		// The level is logged as a string, not a number.
-		g.Add("level", GameConstants.Level.ToString());
-		Prime31.FacebookCombo.logEvent("level_obj_start_Dictionary", g);
+		parameters.Add("level", GameConstants.Level.ToString());
+		Prime31.FacebookCombo.logEvent("level_obj_start_Dictionary", parameters);
 
 	}
 }
