@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 19: screen fitting, the effect scripts and the Arabic input field.</summary>
+/// <summary>Screen fitting, the effect scripts and the Arabic input field.</summary>
 public class EffectsTests : GameTest
 {
     ScreenResolutionHelper Fitting(int width, int height)

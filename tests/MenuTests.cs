@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 1, 12, 13, 16: the main menu, settings, languages and navigation.</summary>
+/// <summary>The main menu, settings, languages and navigation.</summary>
 public class MenuTests : GameTest
 {
     [Fact]

@@ -6,7 +6,7 @@ using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 9, 10, 11: the store, the special deals and the ads that pay gems.</summary>
+/// <summary>The store, the special deals and the ads that pay gems.</summary>
 public class ShopTests : GameTest
 {
     static void MoveStampBack(string key, int seconds)
