@@ -209,7 +209,7 @@ namespace UnityEngine
             return g;
         }
 
-        const BindingFlags Fields = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+        const BindingFlags DeclaredInstanceMembers = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
         static void CopyFields(Component s, Component d, Dictionary<Object, Object> map)
         {
@@ -222,7 +222,7 @@ namespace UnityEngine
             }
             if (s is Behaviour sb) ((Behaviour)d).m_Enabled = sb.m_Enabled;
             for (Type t = s.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
-                foreach (FieldInfo f in t.GetFields(Fields))
+                foreach (FieldInfo f in t.GetFields(DeclaredInstanceMembers))
                     if (!f.IsLiteral) f.SetValue(d, MapValue(f.GetValue(s), map, 0));
         }
 
@@ -259,7 +259,7 @@ namespace UnityEngine
             {
                 object c = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(v, null);
                 for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
-                    foreach (FieldInfo f in t.GetFields(Fields))
+                    foreach (FieldInfo f in t.GetFields(DeclaredInstanceMembers))
                         if (!f.IsLiteral) f.SetValue(c, MapValue(f.GetValue(v), map, depth + 1));
                 return c;
             }
@@ -274,7 +274,7 @@ namespace UnityEngine
         {
             if (methods.TryGetValue((type, name, argc), out MethodInfo found)) return found;
             for (Type t = type; found == null && t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
-                foreach (MethodInfo m in t.GetMethods(Fields))
+                foreach (MethodInfo m in t.GetMethods(DeclaredInstanceMembers))
                 {
                     if (m.Name != name || m.IsGenericMethodDefinition) continue;
                     int n = m.GetParameters().Length;
