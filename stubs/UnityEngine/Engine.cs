@@ -57,10 +57,10 @@ namespace UnityEngine
 
         static bool Suspended(GameObject g) => g.isAsset || g.pending;
 
-        internal static Component AddRaw(GameObject g, Type type, bool required = true)
+        internal static Component AddRaw(GameObject g, Type type, bool addRequired = true)
         {
             if (typeof(Transform).IsAssignableFrom(type)) return g.transform;
-            if (required)
+            if (addRequired)
                 foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
                     if (g.GetComponent(r.m_Type0) == null) AddRaw(g, r.m_Type0);
             var c = (Component)Activator.CreateInstance(type, true);
