@@ -191,7 +191,7 @@ namespace UnityEngine
         static GameObject CloneTree(GameObject s, Dictionary<Object, Object> map, List<(Component, Component)> pairs)
         {
             var g = new GameObject(s.name);
-            g.self = s.self;
+            g.m_ActiveSelf = s.m_ActiveSelf;
             map[s] = g;
             foreach (Component c in s.comps)
             {

@@ -10,7 +10,7 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal readonly List<Component> comps = new List<Component>();
-        internal bool self = true, isAsset, pending;
+        internal bool m_ActiveSelf = true, isAsset, pending;
         internal SceneData sceneData;
         readonly Transform m_Transform;
 
@@ -26,14 +26,14 @@ namespace UnityEngine
 
         public Transform transform => m_Transform;
         public GameObject gameObject => this;
-        public bool activeSelf => self;
-        public bool activeInHierarchy => self && !isAsset && !destroyed && (m_Transform.parentT == null || m_Transform.parentT.go.activeInHierarchy);
+        public bool activeSelf => m_ActiveSelf;
+        public bool activeInHierarchy => m_ActiveSelf && !isAsset && !destroyed && (m_Transform.parentT == null || m_Transform.parentT.go.activeInHierarchy);
         public Scene scene => new Scene(sceneData);
 
         public void SetActive(bool value)
         {
-            if (self == value) return;
-            self = value;
+            if (m_ActiveSelf == value) return;
+            m_ActiveSelf = value;
             Engine.Refresh(this);
         }
 
