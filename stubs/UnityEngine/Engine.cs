@@ -232,7 +232,7 @@ namespace UnityEngine
             {
                 case null: return null;
                 case Object o: return map.TryGetValue(o, out Object m) ? m : o;
-                case Events.UnityEventBase e: return e.CloneWith();
+                case Events.UnityEventBase e: return e.CloneWithListeners();
                 case string _: return v;
                 case Delegate _: return v;
                 case Array a when a.Rank == 1:

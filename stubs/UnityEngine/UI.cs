@@ -15,7 +15,7 @@ namespace UnityEngine.Events
     {
         internal readonly List<Delegate> calls = new List<Delegate>();
         public void RemoveAllListeners() => calls.Clear();
-        internal UnityEventBase CloneWith()
+        internal UnityEventBase CloneWithListeners()
         {
             var e = (UnityEventBase)Activator.CreateInstance(GetType(), true);
             e.calls.AddRange(calls);
