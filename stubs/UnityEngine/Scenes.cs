@@ -32,13 +32,13 @@ namespace UnityEngine.SceneManagement
 
     public struct Scene
     {
-        internal SceneData d;
-        internal Scene(SceneData d) { this.d = d; }
-        public string name => d?.name;
-        public int buildIndex => d?.buildIndex ?? -1;
-        public int handle => d?.handle ?? 0;
-        public GameObject[] GetRootGameObjects() { SceneData s = d; return Engine.objects.Where(g => g.sceneData == s && g.transform.parent == null).ToArray(); }
-        public override bool Equals(object o) => o is Scene s && s.d == d;
+        internal SceneData data;
+        internal Scene(SceneData data) { this.data = data; }
+        public string name => data?.name;
+        public int buildIndex => data?.buildIndex ?? -1;
+        public int handle => data?.handle ?? 0;
+        public GameObject[] GetRootGameObjects() { SceneData s = data; return Engine.objects.Where(g => g.sceneData == s && g.transform.parent == null).ToArray(); }
+        public override bool Equals(object o) => o is Scene s && s.data == data;
         public override int GetHashCode() => handle;
     }
 
@@ -72,7 +72,7 @@ namespace UnityEngine.SceneManagement
         public static AsyncOperation UnloadSceneAsync(string sceneName) => UnloadSceneAsync(GetSceneByName(sceneName));
         public static AsyncOperation UnloadSceneAsync(Scene scene)
         {
-            SceneData s = scene.d;
+            SceneData s = scene.data;
             if (s == null || !s.isLoaded || Engine.loaded.Count < 2)
             {
                 Debug.LogError("Scene to unload is invalid");
