@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (headless): vectors, colours, rects, Mathf, Random, enums and attributes.
+// Stand-in for the Unity engine (headless): vectors, quaternions, colours, rects, Mathf, Random, enums and attributes.
 using System;
 
 namespace UnityEngine
