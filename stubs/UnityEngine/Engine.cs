@@ -57,10 +57,10 @@ namespace UnityEngine
 
         static bool Suspended(GameObject g) => g.isAsset || g.pending;
 
-        internal static Component AddRaw(GameObject g, Type type, bool required = true)
+        internal static Component AddRaw(GameObject g, Type type, bool addRequired = true)
         {
             if (typeof(Transform).IsAssignableFrom(type)) return g.transform;
-            if (required)
+            if (addRequired)
                 foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
                     if (g.GetComponent(r.m_Type0) == null) AddRaw(g, r.m_Type0);
             var c = (Component)Activator.CreateInstance(type, true);
@@ -191,7 +191,7 @@ namespace UnityEngine
         static GameObject CloneTree(GameObject s, Dictionary<Object, Object> map, List<(Component, Component)> pairs)
         {
             var g = new GameObject(s.name);
-            g.self = s.self;
+            g.m_ActiveSelf = s.m_ActiveSelf;
             map[s] = g;
             foreach (Component c in s.comps)
             {
@@ -209,7 +209,7 @@ namespace UnityEngine
             return g;
         }
 
-        const BindingFlags Fields = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+        const BindingFlags DeclaredInstanceMembers = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
         static void CopyFields(Component s, Component d, Dictionary<Object, Object> map)
         {
@@ -222,7 +222,7 @@ namespace UnityEngine
             }
             if (s is Behaviour sb) ((Behaviour)d).m_Enabled = sb.m_Enabled;
             for (Type t = s.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
-                foreach (FieldInfo f in t.GetFields(Fields))
+                foreach (FieldInfo f in t.GetFields(DeclaredInstanceMembers))
                     if (!f.IsLiteral) f.SetValue(d, MapValue(f.GetValue(s), map, 0));
         }
 
@@ -232,7 +232,7 @@ namespace UnityEngine
             {
                 case null: return null;
                 case Object o: return map.TryGetValue(o, out Object m) ? m : o;
-                case Events.UnityEventBase e: return e.CloneWith();
+                case Events.UnityEventBase e: return e.CloneWithListeners();
                 case string _: return v;
                 case Delegate _: return v;
                 case Array a when a.Rank == 1:
@@ -259,7 +259,7 @@ namespace UnityEngine
             {
                 object c = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(v, null);
                 for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
-                    foreach (FieldInfo f in t.GetFields(Fields))
+                    foreach (FieldInfo f in t.GetFields(DeclaredInstanceMembers))
                         if (!f.IsLiteral) f.SetValue(c, MapValue(f.GetValue(v), map, depth + 1));
                 return c;
             }
@@ -274,7 +274,7 @@ namespace UnityEngine
         {
             if (methods.TryGetValue((type, name, argc), out MethodInfo found)) return found;
             for (Type t = type; found == null && t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
-                foreach (MethodInfo m in t.GetMethods(Fields))
+                foreach (MethodInfo m in t.GetMethods(DeclaredInstanceMembers))
                 {
                     if (m.Name != name || m.IsGenericMethodDefinition) continue;
                     int n = m.GetParameters().Length;
