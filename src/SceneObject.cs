@@ -743,14 +743,14 @@ public class SceneObject : MonoBehaviour
     /// </summary>
     public void UpdatePosByDependency()
     {
-        SceneObject temp=posDependencyObject.GetComponent<SceneObject>();
+        SceneObject posDependency=posDependencyObject.GetComponent<SceneObject>();
 
-        print("name : "+name+" "+isUnlocked+" "+temp.optionsSelected+" "+gameObject.name);
+        print("name : "+name+" "+isUnlocked+" "+posDependency.optionsSelected+" "+gameObject.name);
         myImage=GetComponent<Image>();
 
         if(isUnlocked!=1)
         {
-            if(temp.tempSelectedOption==0)
+            if(posDependency.tempSelectedOption==0)
             {
                 if(ImagesLibrary.instance==null)
                 {
@@ -764,7 +764,7 @@ public class SceneObject : MonoBehaviour
                 transform.parent.GetComponent<RectTransform>().anchoredPosition=dependencyOutlinePos1;
             }
 
-            if(temp.tempSelectedOption==1)
+            if(posDependency.tempSelectedOption==1)
             {
                 if(ImagesLibrary.instance==null)
                 {
@@ -778,7 +778,7 @@ public class SceneObject : MonoBehaviour
                 transform.parent.GetComponent<RectTransform>().anchoredPosition=dependencyOutlinePos2;
             }
 
-            if(temp.tempSelectedOption==2)
+            if(posDependency.tempSelectedOption==2)
             {
                 if(ImagesLibrary.instance==null)
                 {
@@ -800,7 +800,7 @@ public class SceneObject : MonoBehaviour
             {
                 tempSelectedOption=optionsSelected;
             }
-            if(temp.tempSelectedOption==0)
+            if(posDependency.tempSelectedOption==0)
             {
                 if(ImagesLibrary.instance==null)
                 {
@@ -814,7 +814,7 @@ public class SceneObject : MonoBehaviour
                 transform.parent.GetComponent<RectTransform>().anchoredPosition=pos1[tempSelectedOption];
             }
 
-            if(temp.tempSelectedOption==1)
+            if(posDependency.tempSelectedOption==1)
             {
                 if(ImagesLibrary.instance==null)
                 {
@@ -828,7 +828,7 @@ public class SceneObject : MonoBehaviour
                 transform.parent.GetComponent<RectTransform>().anchoredPosition=pos2[tempSelectedOption];
             }
 
-            if(temp.tempSelectedOption==2)
+            if(posDependency.tempSelectedOption==2)
             {
                 if(ImagesLibrary.instance==null)
                 {
@@ -856,7 +856,7 @@ public class SceneObject : MonoBehaviour
         {
             if(DontDestroy.instance!=null)
             {
-                GameObject particle=Instantiate(DontDestroy.instance.particle1,particleSpawnPoints[i].position,Quaternion.identity);
+                Instantiate(DontDestroy.instance.particle1,particleSpawnPoints[i].position,Quaternion.identity);
             }
         }
     }
