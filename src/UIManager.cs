@@ -2516,8 +2516,7 @@ public class UIManager : MonoBehaviour
         tex.LoadImage(bytes);
         // The sprite rect uses the loaded texture size and a centred pivot, so the preview matches
         // the captured image exactly.
-        Sprite sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
-        return sprite;
+        return Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
     }
 
     /// <summary>
