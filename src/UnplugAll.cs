@@ -10,7 +10,7 @@ public class UnplugAll : MonoBehaviour {
 	public string variableToSave;
 	public GameObject[] wires;
 	public AutoSliders[] autoSliders;
-	int pipeCounter = 0;
+	int wireCounter = 0;
 	public GameObject tutorialMsg;
 
 
@@ -29,18 +29,18 @@ public class UnplugAll : MonoBehaviour {
 	}
 
 	public void UnlockNextSlider(){
-		if (pipeCounter < wires.Length) {
-			pipeCounter++;
+		if (wireCounter < wires.Length) {
+			wireCounter++;
 		}
 
 		tutorialMsg.SetActive (false);
-		// pipes, cross and autoSliders share one index here too: wire i goes with slider i.
-		wires[pipeCounter - 1].SetActive(false);
+		// wires and autoSliders share one index: wire i goes with slider i.
+		wires[wireCounter - 1].SetActive(false);
 
-		if (pipeCounter < wires.Length) {
+		if (wireCounter < wires.Length) {
 			//Next slider...
-			autoSliders[pipeCounter].gameObject.SetActive(true);
-			autoSliders[pipeCounter].canRegisterScore = true;
+			autoSliders[wireCounter].gameObject.SetActive(true);
+			autoSliders[wireCounter].canRegisterScore = true;
 		} else {
 			FacebookCombo.logEvent("task01_03", null);
 			SaveData.instance.SetInt(variableToSave, 1);
