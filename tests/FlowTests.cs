@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 4 for every room flow: the intro story is hidden for good and the first piece's buy button gone once bought.</summary>
+/// <summary>For every room flow: the intro story is hidden for good and the first piece's buy button gone once bought.</summary>
 public class FlowTests : GameTest
 {
     [Theory]

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 2-6: furniture and styles, stories, room intros, mini-games, the room reward.</summary>
+/// <summary>Furniture and styles, stories, room intros, mini-games, the room reward.</summary>
 public class RoomTests : GameTest
 {
     const string Story2 = "Room 2: let us make this place a home.";

@@ -4,7 +4,7 @@ using Prime31;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 15: a screenshot of the room, saved, shared and put in the gallery.</summary>
+/// <summary>A screenshot of the room, saved, shared and put in the gallery.</summary>
 public class ScreenshotTests : GameTest
 {
     [Fact]
