@@ -47,11 +47,11 @@ public class DownloadPrefab : MonoBehaviour {
             }
         }
 
-        // alreadyCalled records only that the first old bundle version is cached. It picks the
-        // "update" label and stops Start from rescheduling itself.
-        bool alreadyCalled = false;
+        // oldVersionCached is set only for the first old bundle version. It picks the "update"
+        // label and stops Start from rescheduling itself.
+        bool oldVersionCached = false;
         if (Caching.IsVersionCached(oldBundleUrl, oldBundleVersion)) {
-            alreadyCalled = true;
+            oldVersionCached = true;
             GetComponentInChildren<Text>().text = DontDestroy.instance.Translate("update");
         } else {
             GetComponentInChildren<Text>().text = DontDestroy.instance.Translate("download");
@@ -59,7 +59,7 @@ public class DownloadPrefab : MonoBehaviour {
 
         // The second old bundle is checked only when the first was not found, and only if a URL is
         // set.
-        if (oldBundleUrl2 != string.Empty && !alreadyCalled) {
+        if (oldBundleUrl2 != string.Empty && !oldVersionCached) {
             if (Caching.IsVersionCached(oldBundleUrl2, oldBundleVersion2)) {
                 GetComponentInChildren<Text>().text = DontDestroy.instance.Translate("update");
             } else {
@@ -72,7 +72,7 @@ public class DownloadPrefab : MonoBehaviour {
         // Start reruns every second until the first old version is found cached, refreshing the
         // label each time. CancelInvoke keeps at most one pending call.
         CancelInvoke("Start");
-        if (!alreadyCalled)
+        if (!oldVersionCached)
             Invoke("Start", 1);
     }
 
