@@ -39,8 +39,8 @@ public class ScreenResolutionHelper : MonoBehaviour
             // Zero means no override, so the 0.8 default stays.
             if (customScaleIphone != 0)
             {
-                bg.transform.localScale = Vector2.one * (customScaleIphone);
-                before.transform.localScale = Vector2.one * (customScaleIphone);
+                bg.transform.localScale = Vector2.one * customScaleIphone;
+                before.transform.localScale = Vector2.one * customScaleIphone;
             }
 
             normalCrappyWallCeilingFloor.SetActive(true);
@@ -68,16 +68,16 @@ public class ScreenResolutionHelper : MonoBehaviour
 
                 if (customScaleIphone != 0)
                 {
-                    bg.transform.localScale = Vector2.one * (customScaleIphone);
-                    before.transform.localScale = Vector2.one * (customScaleIphone);
+                    bg.transform.localScale = Vector2.one * customScaleIphone;
+                    before.transform.localScale = Vector2.one * customScaleIphone;
                 }
 
                 // This is checked after the iPhone override, so customScaleNormalPhone wins when
                 // both are set.
                 if (customScaleNormalPhone != 0)
                 {
-                    bg.transform.localScale = Vector2.one * (customScaleNormalPhone);
-                    before.transform.localScale = Vector2.one * (customScaleNormalPhone);
+                    bg.transform.localScale = Vector2.one * customScaleNormalPhone;
+                    before.transform.localScale = Vector2.one * customScaleNormalPhone;
                 }
 
                 normalCrappyWallCeilingFloor.SetActive(true);
@@ -94,8 +94,8 @@ public class ScreenResolutionHelper : MonoBehaviour
 
             if (customScaleIpad != 0)
             {
-                bg.transform.localScale = Vector2.one * (customScaleIpad);
-                before.transform.localScale = Vector2.one * (customScaleIpad);
+                bg.transform.localScale = Vector2.one * customScaleIpad;
+                before.transform.localScale = Vector2.one * customScaleIpad;
             }
 
             // This is applied last, so scaleToOne beats customScaleIpad.
