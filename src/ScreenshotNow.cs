@@ -79,11 +79,9 @@ public class ScreenshotNow : MonoBehaviour
         Texture2D tex = new Texture2D(Screen.width, Screen.height);
         tex.LoadImage(bytes);
 
-        Sprite retrieveSprite = Sprite.Create(tex,
+        return Sprite.Create(tex,
         new Rect(0, 0, tex.width, tex.height),
         new Vector2(0.5f, 0.5f));
-
-        return retrieveSprite;
     }
 
 }
