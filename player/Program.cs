@@ -375,7 +375,7 @@ public static class Program
         {
             if (arg == null)
             {
-                // Host.Invoke (stubs/UnityEngine/Host.cs:65) reads parameter 0 of a no-argument method
+                // the method found above, on the component or the GameObject itself
                 mi.Invoke(c, null);
             }
             else
