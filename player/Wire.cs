@@ -5,7 +5,6 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
-/// The player's scene-building helpers: what Unity's scene files and inspector would hold.
 public static class Wire
 {
     static readonly Type[] uiParts = { typeof(Image), typeof(Text), typeof(Button), typeof(Animator) };
