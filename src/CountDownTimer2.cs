@@ -170,9 +170,9 @@ public class CountDownTimer2 : MonoBehaviour
     {
 
         currentDate = System.DateTime.Now;
-        long defaultValue = System.Convert.ToInt64(PlayerPrefs.GetString("sysStringwatchadbuffer"));
+        long savedStamp = System.Convert.ToInt64(PlayerPrefs.GetString("sysStringwatchadbuffer"));
 
-        oldDate = System.DateTime.FromBinary(defaultValue);
+        oldDate = System.DateTime.FromBinary(savedStamp);
 
         // Remaining time is the saved value minus wall-clock seconds since the stamp; it can go
         // negative, which the expiry branch handles.

@@ -215,9 +215,9 @@ public class CountDownTimerRoom2 : MonoBehaviour
     {
 
         currentDate = System.DateTime.Now;
-        long defaultValue = System.Convert.ToInt64(PlayerPrefs.GetString("sysStringSpecialfood"));
+        long savedStamp = System.Convert.ToInt64(PlayerPrefs.GetString("sysStringSpecialfood"));
 
-        oldDate = System.DateTime.FromBinary(defaultValue);
+        oldDate = System.DateTime.FromBinary(savedStamp);
 
         // Subtracts wall-clock seconds spent away from the saved remaining time, then re-stamps
         // now so they are not subtracted again.

@@ -148,9 +148,9 @@ public class CountDownTimerRoom3 : MonoBehaviour
     {
 
         currentDate = System.DateTime.Now;
-        long defaultValue = System.Convert.ToInt64(PlayerPrefs.GetString("sysStringspecialtwofood"));
+        long savedStamp = System.Convert.ToInt64(PlayerPrefs.GetString("sysStringspecialtwofood"));
 
-        oldDate = System.DateTime.FromBinary(defaultValue);
+        oldDate = System.DateTime.FromBinary(savedStamp);
 
         // E.g. 600 seconds saved and 250 seconds away resumes at 350.
         counterValue = PlayerPrefs.GetInt("specialtwofoodtimer") - (int)(currentDate - oldDate).TotalSeconds;

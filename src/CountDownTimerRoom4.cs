@@ -161,9 +161,9 @@ public class CountDownTimerRoom4 : MonoBehaviour
     {
 
         currentDate = System.DateTime.Now;
-        long defaultValue = System.Convert.ToInt64(PlayerPrefs.GetString("sysStringspecialtwofoodchristmas"));
+        long savedStamp = System.Convert.ToInt64(PlayerPrefs.GetString("sysStringspecialtwofoodchristmas"));
 
-        oldDate = System.DateTime.FromBinary(defaultValue);
+        oldDate = System.DateTime.FromBinary(savedStamp);
 
         // Can go below zero after a long absence; Update then treats the deal as expired.
         counterValue = PlayerPrefs.GetInt("specialtwofoodtimerchristmas") - (int)(currentDate - oldDate).TotalSeconds;
